@@ -6,7 +6,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using SWLoader;
-using Encoders.Multizone_HW3;
+using static Encoders.Multizone_HW3;
 using ComCommunicator;
 
 namespace ConfiguratorV2

@@ -193,7 +193,7 @@ namespace ConfiguratorV2
       // Without a connection the disable command is dropped.
       if (Comm.ConnectionStatus() == true)
       {
-        Comm.SendData(lstCommands, Communicator.WorkTypes.DataTreating);
+        Comm.SendData(lstCommands, Communicator.WorkTypes.CommandNoAnswer);
       }
     }
   }

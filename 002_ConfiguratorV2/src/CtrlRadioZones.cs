@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using Encoders.Multizone_HW3;
+using static Encoders.Multizone_HW3;
 
 namespace ConfiguratorV2
 {

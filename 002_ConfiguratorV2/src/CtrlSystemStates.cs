@@ -149,14 +149,14 @@ namespace ConfiguratorV2
                 return;
             }
             List<string> commands = CurrentModel.GetUpdateWiredZonesStateCommands();
-            Comm.SendData(commands, ComCommunicator.Communicator.WorkTypes.WRITE);
+            Comm.SendData(commands, ComCommunicator.Communicator.WorkTypes.CommandNoAnswer);
         }
 
         void Comm_WorkFinished(object sender, ComCommunicator.Communicator.WorkEventArgs e)
         {
             // Every update button sends its commands as WRITE, so any finished WRITE redraws all
             // three grids, not only the tab whose button was pressed.
-            if (e.type == ComCommunicator.Communicator.WorkTypes.WRITE)
+            if (e.type == ComCommunicator.Communicator.WorkTypes.CommandNoAnswer)
             {
                 ShowDeviceStates();
             }
@@ -169,7 +169,7 @@ namespace ConfiguratorV2
                 return;
             }
             List<string> commands = CurrentModel.GetUpdateRadioZonesStateCommands();
-            Comm.SendData(commands, ComCommunicator.Communicator.WorkTypes.WRITE);
+            Comm.SendData(commands, ComCommunicator.Communicator.WorkTypes.CommandNoAnswer);
         }
 
         private void btnUpdateEnviroment_Click(object sender, EventArgs e)
@@ -179,7 +179,7 @@ namespace ConfiguratorV2
                 return;
             }
             List<string> commands = CurrentModel.GetUpdateEnviromentCommands();
-            Comm.SendData(commands, ComCommunicator.Communicator.WorkTypes.WRITE);
+            Comm.SendData(commands, ComCommunicator.Communicator.WorkTypes.CommandNoAnswer);
         }
         #endregion
     }

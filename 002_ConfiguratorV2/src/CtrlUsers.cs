@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data;
-using Encoders.Multizone_HW3;
+using static Encoders.Multizone_HW3;
 using ComCommunicator;
 
 namespace ConfiguratorV2
@@ -38,6 +38,8 @@ namespace ConfiguratorV2
             CurrentModel = currentModel;
             Comm = comm;
 			ToolTipProvider.SubscribeToEvents(this.Controls);
+			// Unsubscribed in Dispose.
+			Load += (s, e) => { MainFrm = ParentForm as MainForm; if (MainFrm != null) MainFrm.SaveDataRequested += MainFrm_SaveDataRequested; };
 		}
 
 		private void MainFrm_SaveDataRequested(object sender, EventArgs e)
@@ -46,6 +48,7 @@ namespace ConfiguratorV2
 			// checks.
 			dgvUsers.EndEdit(DataGridViewDataErrorContexts.Commit);
 			dgvUsers.Refresh();
+			MainFrm.AllowToWrite = true;
 		}
 
 		private void btnAddUser_Click(object sender, EventArgs e)
@@ -206,6 +209,7 @@ namespace ConfiguratorV2
             {
                 components.Dispose();
             }
+            if (MainFrm != null) MainFrm.SaveDataRequested -= MainFrm_SaveDataRequested;
             base.Dispose(disposing);
         }
 

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Globalization;
 using System.Threading;
 using ConfiguratorV2.Properties;
-using Encoders.Multizone_HW3;
+using static Encoders.Multizone_HW3;
 
 namespace ConfiguratorV2
 {

@@ -376,7 +376,7 @@ namespace ConfiguratorV2
             {
                 bool IsBrelok = false;
                 
-                if (rcmdtt.DevType == SensorType.SENSOR_TYPE_AUTHORIZATOR)
+                if (rcmdtt.DevType == SensorType.brelok)
                     IsBrelok = true;
                 
                 Event_RadioCommandTimerTick(this, new BrelokReceivedEventArgs((uint)0, rcmdtt.TimeLeft, IsBrelok));
@@ -534,7 +534,7 @@ namespace ConfiguratorV2
         {
             bool result = false;
             RadioSensorType rs = GetRadioSensorTypeByCode(code_crc16, true, 255);
-            if ((rs != null) && (rs.SensType == SensorType.SENSOR_TYPE_AUTHORIZATOR))
+            if ((rs != null) && (rs.SensType == SensorType.brelok))
                 result = true;
             return result;
         }
@@ -546,7 +546,7 @@ namespace ConfiguratorV2
         {
             bool result = false;
             RadioSensorType rs = GetRadioSensorTypeByCode(code_crc16, true, 255);
-            if ((rs != null) && (rs.SensType == SensorType.SENSOR_TYPE_KEYBOARD))
+            if ((rs != null) && (rs.SensType == SensorType.keyboard))
                 result = true;
             return result;
         }
@@ -1486,9 +1486,9 @@ namespace ConfiguratorV2
                 DataRow row = dt.NewRow();
                 row["Name"] = "Тип батареи";
                 row["Color"] = System.Drawing.Color.White.ToArgb();
-                if (st.bat_type == Encoders.Multizone_HW3.EnviromentState.BatType.ext_bat)
+                if (st.bat_type == Encoders.Multizone_HW3.EnviromentState.BatType.bat_ext)
                     row["Value"] = "Внешняя";
-                if (st.bat_type == Encoders.Multizone_HW3.EnviromentState.BatType.int_bat)
+                if (st.bat_type == Encoders.Multizone_HW3.EnviromentState.BatType.bat_int)
                     row["Value"] = "Внутренняя";
                 if (st.bat_type == Encoders.Multizone_HW3.EnviromentState.BatType.no_bat)
                     row["Value"] = "Не подключена";
@@ -1641,7 +1641,7 @@ namespace ConfiguratorV2
                 DataRow row = dt.NewRow();
                 row["ZoneId"] = kbst.Value.Id;
                 row["ZoneSMSText"] = "Системная 2";
-                row["SensorId"] = kbst.Value.OwnerId;
+                row["SensorId"] = kbst.Value.Id;
                 row["SensorName"] = kbst.Value.Name;
                 row["SensorState"] = "Брелок";
                 string batLevel = GetBatChargeLevel(kbst.Value.Battery).ToString("0.0") + " %";

@@ -251,15 +251,15 @@ namespace ConfiguratorV2
                 // A received code is taken only when its expected type matches the open tab. Fob
                 // and keypad codes must also pass the model's type check. iButton codes get no
                 // such check here.
-                if(e.Message.ExpectedType == Multizone_HW3.SensorType.Brelock_WL && tp == tabNewBrelok && CurrentModel.CodeIsBrelok(e.Message.code_crc16))
+                if(e.Message.ExpectedType == Multizone_HW3.SensorType.brelok && tp == tabNewBrelok && CurrentModel.CodeIsBrelok(e.Message.code_crc16))
                 {
                     SetControlText(txtBrelokCode, codeAsString);
                 }
-                else if (e.Message.ExpectedType == Multizone_HW3.SensorType.KeyboardCode && tp == tabNewKeyboard && CurrentModel.CodeIsKeyboard(e.Message.code_crc16))
+                else if (e.Message.ExpectedType == Multizone_HW3.SensorType.keyboard && tp == tabNewKeyboard && CurrentModel.CodeIsKeyboard(e.Message.code_crc16))
                 {
                     SetControlText(txtKeyboardId, codeAsString);
                 }
-                else if (e.Message.ExpectedType == Multizone_HW3.SensorType.IButtonCode && tp == tabNewIButton)
+                else if (e.Message.ExpectedType == Multizone_HW3.SensorType.button && tp == tabNewIButton)
                 {
                     SetControlText(txtIButtonId, codeAsString);
                 }
@@ -672,7 +672,7 @@ namespace ConfiguratorV2
                 // The add command goes to the panel, and the code it finds comes back through the
                 // forwarded-message event.
                 commands.Add(Multizone_HW3.GetAddBrelokCommand(ownerId));//подготавливаем команду добавления брелка в систему
-                Comm.SendData(commands, Communicator.WorkTypes.AddDevice);//отправляем команду
+                Comm.SendData(commands, Communicator.WorkTypes.CommandWithAnswer);//отправляем команду
             }
         }
 
@@ -693,7 +693,7 @@ namespace ConfiguratorV2
         {
             List<string> commands = new List<string>();
             commands.Add(Multizone_HW3.GetAddKeyboardCommand());//подготавливаем команду добавления клавиатуры в систему
-            Comm.SendData(commands, Communicator.WorkTypes.AddDevice);//отправляем команду
+            Comm.SendData(commands, Communicator.WorkTypes.CommandWithAnswer);//отправляем команду
         }
 
         //кнопка отмена на странице клавиатуры была нажата
@@ -711,7 +711,7 @@ namespace ConfiguratorV2
             commands.Add(Multizone_HW3.GetDisableCommand());
             if (Comm.ConnectionStatus())
             {
-                Comm.SendData(commands, Communicator.WorkTypes.Disable);
+                Comm.SendData(commands, Communicator.WorkTypes.CommandNoAnswer);
             }
         }
 

@@ -136,8 +136,8 @@ namespace ConfiguratorV2
 		private void btnSearchSensor_Click(object sender, EventArgs e)
 		{
 			List<string> list = new List<string>();
-			list.Add(Encoders.Multizone_HW3.GetAddSensorCommand((int)this.ZoneId, Encoders.Multizone_HW3.SensorType.Radio));
-			this.Comm.SendData(list, Communicator.WorkTypes.Fast);
+			list.Add(Encoders.Multizone_HW3.GetAddSensorCommand((int)this.ZoneId, Encoders.Multizone_HW3.SensorType.sensor));
+			this.Comm.SendData(list, Communicator.WorkTypes.CommandWithAnswer);
 		}
 
 		private void btnSensorSave_Click(object sender, EventArgs e)
@@ -164,7 +164,7 @@ namespace ConfiguratorV2
 				Message.Show(this, "Необходимо ввести правильный код датчика");
 				return;
 			}
-			if (this.SensorTypeFromCode.SensType != Encoders.Multizone_HW3.SensorType.Radio)
+			if (this.SensorTypeFromCode.SensType != Encoders.Multizone_HW3.SensorType.sensor)
 			{
 				Message.Show(this, "Введенный код не является кодом датчика");
 				return;
@@ -227,7 +227,7 @@ namespace ConfiguratorV2
 			// not try to talk to the device.
 			if (this.Comm.ConnectionStatus())
 			{
-				this.Comm.SendData(list, Communicator.WorkTypes.SlowPerStep);
+				this.Comm.SendData(list, Communicator.WorkTypes.CommandNoAnswer);
 			}
 		}
 

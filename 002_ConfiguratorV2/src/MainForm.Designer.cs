@@ -307,7 +307,7 @@ namespace ConfiguratorV2
             // 
             // imglFrmMain
             // 
-            this.imglFrmMain.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imglFrmMain.ImageStream")));
+            this.imglFrmMain.Images.AddRange(new System.Drawing.Image[] { global::ConfiguratorV2.Properties.Resources.connect_no, global::ConfiguratorV2.Properties.Resources.connect_established });
             this.imglFrmMain.TransparentColor = System.Drawing.Color.Transparent;
             this.imglFrmMain.Images.SetKeyName(0, "connect_no.png");
             this.imglFrmMain.Images.SetKeyName(1, "connect_established.png");

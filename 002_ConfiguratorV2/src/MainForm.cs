@@ -366,7 +366,7 @@ namespace ConfiguratorV2
                 ChangeModeButtonsState(true);
             }
 
-            if (e.type == Communicator.WorkTypes.read)
+            if (e.type == Communicator.WorkTypes.Read)
             {
                 if (CurrentModel.NotDecodedStrings.Count > 0)
                 {
@@ -528,7 +528,7 @@ namespace ConfiguratorV2
             if (Comm.CheckConnection())
             {
                 CurrentModel.Clear();
-                Comm.SendData(CurrentModel.GetReadCommands(), Communicator.WorkTypes.read);
+                Comm.SendData(CurrentModel.GetReadCommands(), Communicator.WorkTypes.Read);
             }
         }
 
@@ -550,7 +550,7 @@ namespace ConfiguratorV2
             GenerateSaveDataEvent();
             if (AllowToWrite)
             {
-                Comm.SendData(CurrentModel.GetSaveCommands(), Communicator.WorkTypes.write);
+                Comm.SendData(CurrentModel.GetSaveCommands(), Communicator.WorkTypes.Write);
             }
         }
 
@@ -630,7 +630,7 @@ namespace ConfiguratorV2
                 if (Comm.CheckConnection())
                 {
                     ClearMainPanelControls(true);
-                    Comm.SendData(CurrentModel.GetResetCommand(), Communicator.WorkTypes.write);
+                    Comm.SendData(CurrentModel.GetResetCommand(), Communicator.WorkTypes.Write);
                 }
             }
         }

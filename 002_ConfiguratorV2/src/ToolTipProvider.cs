@@ -24,8 +24,14 @@ namespace ConfiguratorV2
         static Control PrevParentControl = null;
         static SerializableDictionary<string, string> ToolTips = new SerializableDictionary<string, string>();
 
-        [DllImport("user32.dll")]
-        static extern IntPtr WindowFromPoint(Point pnt);
+        // The innermost control of the active form under the point (user32 is not there under Mono).
+        static IntPtr WindowFromPoint(Point pnt)
+        {
+            Control c = Form.ActiveForm;
+            for (Control child = c; child != null; child = c.GetChildAtPoint(c.PointToClient(pnt)))
+                c = child;
+            return c == null ? IntPtr.Zero : c.Handle;
+        }
 
         public static void InitializeProvider(string fileName, ProviderMode mode)
         {
