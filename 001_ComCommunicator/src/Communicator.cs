@@ -40,6 +40,12 @@ namespace ComCommunicator
         private List<string> AllowedAnswers = null;
         private object PortLocker = new object();
         /// <summary>
+        /// Mono's SerialPort never raises DataReceived, so there the Reader timer hands each waiting
+        /// line to PORT_DataReceived while that handler is attached (Listening).
+        /// </summary>
+        private bool Listening = false;
+        private Timer Reader = null;
+        /// <summary>
         /// Counts failed exchanges across one SendData run; reset at its start and read after the
         /// run to choose the user message for Write work.
         /// </summary>
@@ -229,6 +235,7 @@ namespace ComCommunicator
             // Detaches the event reader so this synchronous ReadLine is not competing with
             // PORT_DataReceived for the same line.
             PORT.DataReceived -= new SerialDataReceivedEventHandler(PORT_DataReceived);
+            Listening = false;
 
             if (PORT.IsOpen)
             {
@@ -341,6 +348,14 @@ namespace ComCommunicator
             Communicator.checkSumSeparator = _checkSumSeparator;
             this.Check_CRC = _check_CRC;
             this.UserMessageDelegate = new StringDelegate(ShowMessageToUser);
+            if (Type.GetType("Mono.Runtime") != null)
+                Reader = new Timer(delegate
+                {
+                    if (!Monitor.TryEnter(PortLocker)) return;
+                    try { if (Listening && PORT.IsOpen && PORT.BytesToRead > 0) PORT_DataReceived(PORT, null); }
+                    catch (Exception e) { Console.WriteLine(e.Message); }
+                    finally { Monitor.Exit(PortLocker); }
+                }, null, 20, 20);
         }
 
         void PORT_ErrorReceived(object sender, SerialErrorReceivedEventArgs e)
@@ -551,7 +566,8 @@ namespace ComCommunicator
                         else
                         {
                             Console.WriteLine("sendData before " + data2send + " " + ReceivedString);
-                            if (DataReceived != null) DataReceived(null, new DataReceivedEventArgs(ReceivedString));
+                            // PORT_DataReceived has already raised CommandWithAnswer lines.
+                            if (DataReceived != null && type != WorkTypes.CommandWithAnswer) DataReceived(null, new DataReceivedEventArgs(ReceivedString));
                             Console.WriteLine("sendData after " + data2send + " " + ReceivedString);
 
                             ((DataToSend)data).answerreceived(null, null);
@@ -638,6 +654,7 @@ namespace ComCommunicator
             {
                 PORT.DataReceived -= new SerialDataReceivedEventHandler(PORT_DataReceived);
                 PORT.ErrorReceived -= new SerialErrorReceivedEventHandler(PORT_ErrorReceived);
+                Listening = false;
                 PORT.ReadTimeout = 1000;
                 PORT.WriteTimeout = 1000;
                 //были проблемы с приемом/передачей данных сделалал попытки ввиде цикла. (Возможно зависит от скорости)
@@ -697,15 +714,16 @@ namespace ComCommunicator
                     }
                 }
 
-                // A thread that was created but never started, or is waiting in Sleep/WaitOne,
-                // matches neither branch, and the existing thread object is started below.
+                // A run still going, whether running or waiting in Sleep/WaitOne, is aborted and
+                // replaced.
                 if (DataSender == null || DataSender.ThreadState == System.Threading.ThreadState.Stopped)
                 {
                     DataSender = new Thread(sendData);
                 }
                 else
                 {
-                    if (DataSender.ThreadState == System.Threading.ThreadState.Running || DataSender.ThreadState == System.Threading.ThreadState.Suspended)
+                    if (DataSender.ThreadState == System.Threading.ThreadState.Running || DataSender.ThreadState == System.Threading.ThreadState.Suspended
+                        || DataSender.ThreadState == System.Threading.ThreadState.WaitSleepJoin)
                     {
                         DataSender.Abort();
                         DataSender.Join();
@@ -720,6 +738,7 @@ namespace ComCommunicator
                 PORT.ErrorReceived -= new SerialErrorReceivedEventHandler(PORT_ErrorReceived);
                 PORT.DataReceived += new SerialDataReceivedEventHandler(PORT_DataReceived);
                 PORT.ErrorReceived += new SerialErrorReceivedEventHandler(PORT_ErrorReceived);
+                Listening = true;
                 PORT.ReadTimeout = 1000;
                 NumberOfErrors = 0;
                 RiseDataReceived = false;

@@ -154,7 +154,7 @@ namespace ConfiguratorV2
 
         void Comm_WorkFinished(object sender, ComCommunicator.Communicator.WorkEventArgs e)
         {
-            // Every update button sends its commands as WRITE, so any finished WRITE redraws all
+            // Every update button sends its commands as CommandNoAnswer, so any such finished run redraws all
             // three grids, not only the tab whose button was pressed.
             if (e.type == ComCommunicator.Communicator.WorkTypes.CommandNoAnswer)
             {

@@ -24,10 +24,12 @@ namespace ConfiguratorV2
         static Control PrevParentControl = null;
         static SerializableDictionary<string, string> ToolTips = new SerializableDictionary<string, string>();
 
-        // The innermost control of the active form under the point (user32 is not there under Mono).
+        // The innermost control of the topmost open form under the point (user32 is not there under Mono).
         static IntPtr WindowFromPoint(Point pnt)
         {
-            Control c = Form.ActiveForm;
+            Control c = null;
+            foreach (Form f in Application.OpenForms)
+                if (f.Visible && f.Bounds.Contains(pnt)) c = f;
             for (Control child = c; child != null; child = c.GetChildAtPoint(c.PointToClient(pnt)))
                 c = child;
             return c == null ? IntPtr.Zero : c.Handle;
