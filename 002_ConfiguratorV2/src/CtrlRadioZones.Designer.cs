@@ -185,7 +185,6 @@ namespace ConfiguratorV2
             this.txtRZoneMessage.HeaderText = "Название шлейфа";
             this.txtRZoneMessage.MaxInputLength = 15;
             this.txtRZoneMessage.Name = "txtRZoneMessage";
-            this.txtRZoneMessage.ReadOnly = true;
             // 
             // btnRZoneEdit
             // 

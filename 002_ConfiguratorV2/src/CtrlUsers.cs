@@ -278,14 +278,12 @@ namespace ConfiguratorV2
             this.txtOwnerName.HeaderText = "Имя";
             this.txtOwnerName.MaxInputLength = 15;
             this.txtOwnerName.Name = "txtOwnerName";
-            this.txtOwnerName.ReadOnly = true;
             // 
             // txtOwnerPhone
             // 
             this.txtOwnerPhone.HeaderText = "Телефон";
             this.txtOwnerPhone.MaxInputLength = 13;
             this.txtOwnerPhone.Name = "txtOwnerPhone";
-            this.txtOwnerPhone.ReadOnly = true;
             // 
             // btnOwnerEdit
             // 

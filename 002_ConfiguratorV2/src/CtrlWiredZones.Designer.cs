@@ -83,7 +83,6 @@ namespace ConfiguratorV2
             this.txtZoneMessage.HeaderText = "Название шлейфа";
             this.txtZoneMessage.MaxInputLength = 15;
             this.txtZoneMessage.Name = "txtZoneMessage";
-            this.txtZoneMessage.ReadOnly = true;
             // 
             // btnZoneEdit
             // 
