@@ -76,13 +76,25 @@ namespace Tests
         /// <summary>Runs a MainForm event handler on the UI thread, as a click does.</summary>
         public void Click(string handler, EventArgs e = null)
         {
+            WaitIdle();
             Form.Invoke(Handler(handler, e));
         }
 
         /// <summary>As Click, without waiting (for a handler whose dialog stays open).</summary>
         public void Post(string handler)
         {
+            WaitIdle();
             Form.BeginInvoke(Handler(handler, null));
+        }
+
+        /// <summary>
+        /// Waits for the Communicator's run to end (its messages come before WorkFinished), as a
+        /// user does before the next click.
+        /// </summary>
+        public void WaitIdle()
+        {
+            var sender = Field(Form.Comm, "DataSender") as Thread;
+            if (sender != null) sender.Join(30000);
         }
 
         MethodInvoker Handler(string handler, EventArgs e)
@@ -151,6 +163,7 @@ namespace Tests
 
         public void Dispose()
         {
+            WaitIdle();
             Form.Invoke((MethodInvoker)(() =>
             {
                 // The tooltip timer belongs to this UI thread; the next MainForm makes its own.
