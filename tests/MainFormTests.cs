@@ -374,19 +374,19 @@ namespace Tests
             Panel = panel;
         }
 
-        static string Image(int pages)
+        static string Image(int count)
         {
-            byte[] program = new byte[pages * 256];
-            new Random(pages).NextBytes(program);
+            byte[] program = new byte[count];
+            new Random(count).NextBytes(program);
             string file = Path.GetTempFileName();
-            File.WriteAllBytes(file, BitConverter.GetBytes(program.Length).Concat(program).Concat(BitConverter.GetBytes(0)).ToArray());
+            File.WriteAllBytes(file, BitConverter.GetBytes(count).Concat(program).Concat(BitConverter.GetBytes(5)).Concat(program.Take(5)).ToArray());
             return file;
         }
 
         [Fact]
         public void ImageIsWrittenAndStopIsReported()
         {
-            string small = Image(3), large = Image(200);
+            string small = Image(1000), large = Image(200 * 256);
             using (var app = new MainFormRunner())
             {
                 app.ChoosePort(Panel.PortName);

@@ -65,6 +65,8 @@ namespace Tests
                     Assert.Equal(2, grid("dgvWiredZonesState").Rows.Count);
                     var rows = grid("dgvRadioSensorsState").Rows.Cast<DataGridViewRow>().ToList();
                     Assert.Equal(new[] { "Движение 1", "Движение 2" }, rows.Take(2).Select(r => (string)r.Cells["RSensorName"].Value));
+                    Assert.Equal(new[] { "40000001", "40000002" }, rows.Take(2).Select(r => (string)r.Cells["RSensorCodeCRC16"].Value));
+                    Assert.All(rows.Take(2), r => Assert.Equal(motion.Name, r.Cells["RSensorType"].Value));
                     Assert.Equal(5, rows.Count(r => !r.IsNewRow));
                     Assert.Equal(new[] { "3", "6" }, rows.Skip(3).Where(r => !r.IsNewRow).Select(r => r.Cells["RSensorGlobalId"].Value.ToString()));
                     Assert.Contains(grid("dgvEnviromentState").Rows.Cast<DataGridViewRow>(), r => Convert.ToString(r.Cells["txtValue"].Value).EndsWith("dbm"));

@@ -41,7 +41,7 @@ namespace SWLoader
         /// <summary>
         /// Reads the image as a 4-byte little-endian count followed by that many program bytes,
         /// then a second count and that many settings bytes. The return value is the number of
-        /// progress steps: one per full page plus one per settings byte.
+        /// progress steps: one per page, a short last one included, plus one per settings byte.
         /// </summary>
         public int FillFlash(string FlashName)
         {
@@ -68,7 +68,7 @@ namespace SWLoader
 
             // Matches the number of SamleEvent raises on a clean run, so callers can size a
             // progress bar from it.
-            int nops = FlashFile.Count / 256 + EpromFile.Count;
+            int nops = (FlashFile.Count + 255) / 256 + EpromFile.Count;
 
             return nops;
         }
@@ -93,7 +93,7 @@ namespace SWLoader
             {
                 byte[] data = (byte[])FlashFile.ToArray(typeof(byte));
                 
-                int numOfpages = FlashFile.Count / 256;
+                int numOfpages = (FlashFile.Count + 255) / 256;
                 int cnt;
                 char val;
                 sp.DiscardInBuffer();
@@ -149,13 +149,12 @@ namespace SWLoader
                         // example, 200 + 100 gives 44.
                         byte chksm = 0;
                         int numOfBytysToSend = 256;
-                        // With an exact multiple of 256 this branch never runs, because numOfpages
-                        // is Count / 256. For example, 1000 bytes gives 3 pages (768 bytes), and
-                        // the last 232 bytes are not sent.
+                        // The last page is short when the count is not a multiple of 256. For
+                        // example, 1000 bytes gives 4 pages, the last one of 232 bytes.
                         if (((cnt + 1) * 256) > FlashFile.Count)
                             numOfBytysToSend = FlashFile.Count - (cnt * 256);
 
-                        for (int i = 0; i < 256; i++)
+                        for (int i = 0; i < numOfBytysToSend; i++)
                         {
                             byte dat = data[i + (cnt * 256)];
                             chksm += dat;
@@ -177,9 +176,7 @@ namespace SWLoader
                         sp.Write(new byte[] { (byte)(numOfBytysToSend >> 8) }, 0, 1);
                         sp.Write(new byte[] { (byte)(numOfBytysToSend) }, 0, 1);
                         
-                        // Always sends a full 256 bytes, even when numOfBytysToSend in the header
-                        // is smaller for the last page.
-                        sp.Write(data, cnt * 256, 256);
+                        sp.Write(data, cnt * 256, numOfBytysToSend);
                         
                         sp.Write(new byte[] { chksm }, 0, 1);
 #endregion
