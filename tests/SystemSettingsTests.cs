@@ -164,7 +164,7 @@ namespace Tests
                 ClickCell(app, users, "dgvUsers", 1, "btnOwnerEdit");
                 SetCell(app, users, "dgvUsers", 1, "txtOwnerPhone", "+380502222299");
                 Form fob = null;
-                Answer<FrmUserAdvanced>(f => { F<CheckedListBox>(f, "clbRights").SetItemChecked(0, false); Press(f, "btnBrelok"); });
+                Answer<FrmUserAdvanced>(f => { F<CheckedListBox>(f, "clbRights").SetItemChecked(0, false); Set(f, "nudGroups", "3"); Press(f, "btnBrelok"); });
                 Answer<FrmNewOnOffDevice>(f => fob = f);
                 IAsyncResult advanced = Start(app, users, "dgvUsers_CellClick", null, new DataGridViewCellEventArgs(F<DataGridView>(users, "dgvUsers").Columns["btnOwnerAdvancedSettings"].Index, 1));
                 Wait(() => fob != null);
@@ -180,9 +180,37 @@ namespace Tests
                 Assert.Equal(new[] { "Иоанн", "Пётр" }, app.Model.GetActiveOwners().Select(o => o.Name));
                 Assert.Equal("+380502222299", app.Model.GetOwnerById(1).Phone);
                 Assert.False(app.Model.GetOwnerById(1).call);
+                Assert.Equal(3, app.Model.GetOwnerById(1).groups_no);
                 Assert.True(app.Model.GetOwnerById(0).call);
                 Assert.True(app.Model.GetBrelokById(1).active);
                 Assert.Equal(fobCode, app.Model.GetBrelokById(1).code_crc16.ToString("X8"));
+            }
+        }
+
+        [Fact]
+        public void EnterCommitsANameCellOfAnUpperRow()
+        {
+            using (var app = Run(false))
+            {
+                foreach (string name in new[] { "Иван", "Пётр" })
+                {
+                    Multizone_HW3.Owner owner = app.Model.GetNewOwner();
+                    owner.Name = name;
+                    owner.owner_on = true;
+                }
+                CtrlUsers users = Open<CtrlUsers>(app);
+                ClickCell(app, users, "dgvUsers", 0, "btnOwnerEdit");
+                DataGridView grid = F<DataGridView>(users, "dgvUsers");
+                MethodInfo enter = typeof(DataGridView).GetMethod("ProcessEnterKey", BindingFlags.Instance | BindingFlags.NonPublic);
+                Ui(app, () =>
+                {
+                    grid.CurrentCell = grid.Rows[0].Cells["txtOwnerName"];
+                    grid.BeginEdit(true);
+                    grid.EditingControl.Text = "Иоанн";
+                    enter.Invoke(grid, new object[] { Keys.Enter });
+                });
+                Ui(app, () => { });
+                Assert.Equal("Иоанн", app.Model.GetOwnerById(0).Name);
             }
         }
 

@@ -117,5 +117,63 @@ namespace Tests
             }
             File.Delete(file);
         }
+
+        static Type Provider = typeof(MainForm).Assembly.GetType("ConfiguratorV2.ToolTipProvider");
+
+        static object Call(string method, params object[] args)
+        {
+            return Provider.GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, args);
+        }
+
+        static FieldInfo Static(string name)
+        {
+            return Provider.GetField(name, BindingFlags.Static | BindingFlags.NonPublic);
+        }
+
+        [Fact]
+        public void WaitOfAButtonEndsWhenItsDialogIsClosedAndDisposed()
+        {
+            using (var app = new MainFormRunner())
+            {
+                app.Form.Invoke((MethodInvoker)(() =>
+                {
+                    Form dialog = new Form();
+                    Button ok = new Button { Name = "btnOk" };
+                    dialog.Controls.Add(ok);
+                    Call("SubscribeToEvents", dialog.Controls);
+                    dialog.Show();
+                    Call("MouseEnter", ok, EventArgs.Empty);
+                    dialog.Close();
+                    dialog.Dispose();
+                    Assert.False(((System.Windows.Forms.Timer)Static("TipTimer").GetValue(null)).Enabled);
+                }));
+            }
+        }
+
+        [Fact]
+        public void TipPendingOffTheProgramsWindowsShowsNothing()
+        {
+            using (var app = new MainFormRunner())
+            {
+                app.Form.Invoke((MethodInvoker)(() =>
+                {
+                    app.Form.Location = new System.Drawing.Point(50, 50);
+                    Cursor.Position = new System.Drawing.Point(10, 10);
+                }));
+                Thread.Sleep(500);
+                app.Form.Invoke((MethodInvoker)(() =>
+                {
+                    // The shipped tips, read anew by the first SubscribeToEvents of a fresh timer.
+                    Call("InitializeProvider", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "WGC_103_ToolTips.xml"), ProviderMode.Read);
+                    Static("TipTimer").SetValue(null, null);
+                    Call("SubscribeToEvents", new Control().Controls);
+                    Static("ParentControl").SetValue(null, null);
+                    Call("MouseEnter", MainFormRunner.Field(app.Form, "tsBtnRead"), EventArgs.Empty);
+                    // The wait passes.
+                    Call("TipTimer_Tick", null, EventArgs.Empty);
+                    Assert.Null(Static("ParentControl").GetValue(null));
+                }));
+            }
+        }
     }
 }

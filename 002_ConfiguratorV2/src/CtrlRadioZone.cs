@@ -155,7 +155,8 @@ namespace ConfiguratorV2
         Message.Show(this, "SensorId not found");
       }
 
-      if (DataChanged) ShowSensors();
+      // Posted, so the grid first ends its key or click.
+      if (DataChanged) BeginInvoke((MethodInvoker)ShowSensors);
     }
 
     private void CtrlRadioZone_Load(object sender, EventArgs e)

@@ -147,7 +147,8 @@ namespace ConfiguratorV2
             else
                 Message.Show(this,"Беспроводная зона не найдена по Id");
             
-            if (DataChanged) ShowDeviceRadioZones();
+            // Posted, so the grid first ends its key or click.
+            if (DataChanged) BeginInvoke((MethodInvoker)ShowDeviceRadioZones);
         }
 
         /// <summary>

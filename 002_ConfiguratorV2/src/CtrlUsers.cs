@@ -179,8 +179,8 @@ namespace ConfiguratorV2
             }
 
             // Also runs when the check rejected the value, so the row falls back to what the model
-            // holds and turns read-only again.
-            if (UserDataChanged) ShowDeviceUsers();
+            // holds and turns read-only again. Posted, so the grid first ends its key or click.
+            if (UserDataChanged) BeginInvoke((MethodInvoker)ShowDeviceUsers);
         }
         private void CtrlUsers_Layout(object sender, LayoutEventArgs e)
 		{

@@ -127,8 +127,8 @@ namespace ConfiguratorV2
             else Message.Show(this, "Проводная зона не найдена по Id");
 
             // Rebuilding the grid locks every row again, which ends edit mode after a single
-            // change.
-            if (DataChanged) ShowDeviceWiredZones();
+            // change. Posted, so the grid first ends its key or click.
+            if (DataChanged) BeginInvoke((MethodInvoker)ShowDeviceWiredZones);
         }
 
         private void dgvWiredZones_CellClick(object sender, DataGridViewCellEventArgs e)

@@ -39,7 +39,7 @@ namespace ConfiguratorV2
             // btnOk
             // 
             this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
-            this.btnOk.Location = new System.Drawing.Point(108, 70);
+            this.btnOk.Location = new System.Drawing.Point(132, 70);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(75, 23);
             this.btnOk.TabIndex = 1;
@@ -49,7 +49,7 @@ namespace ConfiguratorV2
             // 
             this.AcceptButton = this.btnOk;
             this.CancelButton = this.btnOk;
-            this.ClientSize = new System.Drawing.Size(292, 105);
+            this.ClientSize = new System.Drawing.Size(340, 105);
             this.Controls.Add(this.lblProgramVersion);
             this.Controls.Add(this.lblDeviceVersion);
             this.Controls.Add(this.btnOk);

@@ -166,6 +166,9 @@ namespace ConfiguratorV2
                 if (clbCallNotiffs.GetItemChecked(j)) CurrentOwner.call_notiffs |= 1 << j;
                 if (clbSmsNotiffs.GetItemChecked(j)) CurrentOwner.sms_notiffs |= 1 << j;
             }
+            // Under Mono a single typed digit can miss Value, so the shown text is taken when it parses.
+            decimal groups;
+            if (decimal.TryParse(nudGroups.Text, out groups)) nudGroups.Value = Math.Max(nudGroups.Minimum, Math.Min(nudGroups.Maximum, groups));
             CurrentOwner.groups_no = (byte)nudGroups.Value;
             CurrentModel.Breloks[CurrentOwner.Id] = OwnerBrelok;
             CurrentModel.Buttons[CurrentOwner.Id] = OwnerButton;

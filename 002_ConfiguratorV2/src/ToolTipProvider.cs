@@ -25,6 +25,7 @@ namespace ConfiguratorV2
         static SerializableDictionary<string, string> ToolTips = new SerializableDictionary<string, string>();
 
         // The innermost control of the topmost open form under the point (user32 is not there under Mono).
+        // Over no form of the program it gives a handle of no control, as Windows gives another window's.
         static IntPtr WindowFromPoint(Point pnt)
         {
             Control c = null;
@@ -32,7 +33,7 @@ namespace ConfiguratorV2
                 if (f.Visible && f.Bounds.Contains(pnt)) c = f;
             for (Control child = c; child != null; child = c.GetChildAtPoint(c.PointToClient(pnt)))
                 c = child;
-            return c == null ? IntPtr.Zero : c.Handle;
+            return c == null ? new IntPtr(-1) : c.Handle;
         }
 
         public static void InitializeProvider(string fileName, ProviderMode mode)
@@ -354,6 +355,8 @@ namespace ConfiguratorV2
                 // Every hooked control, grids and tab controls included, stops the timer when the
                 // pointer leaves.
                 c.MouseLeave += new EventHandler(MouseLeave);
+                c.VisibleChanged += new EventHandler(ControlGone);
+                c.Disposed += new EventHandler(ControlGone);
             }
         }
 
@@ -464,6 +467,13 @@ namespace ConfiguratorV2
         public static void MouseLeave(object sender, EventArgs e)
         {
             StopTipTimer();
+        }
+
+        // Under Mono a control hidden or disposed under the pointer gets no MouseLeave, so its
+        // wait ends here.
+        static void ControlGone(object sender, EventArgs e)
+        {
+            if (sender == CurrentObject) StopTipTimer();
         }
     }
 }
