@@ -47,7 +47,7 @@ namespace Tests
         }
 
         [Fact]
-        public void FillFlashCountsWholePagesAndSettingsBytes()
+        public void FillFlashCountsPagesShortLastOneIncludedAndSettingsBytes()
         {
             string file = Path.GetTempFileName();
             using (var w = new BinaryWriter(File.Create(file)))
@@ -55,7 +55,7 @@ namespace Tests
                 w.Write(600); w.Write(new byte[600]);
                 w.Write(4); w.Write(new byte[] { 1, 2, 3, 4 });
             }
-            Assert.Equal(2 + 4, new SWLoader_Tracker_v1().FillFlash(file));
+            Assert.Equal(3 + 4, new SWLoader_Tracker_v1().FillFlash(file));
             File.Delete(file);
         }
     }
