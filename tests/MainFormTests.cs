@@ -33,7 +33,9 @@ namespace Tests
                 var timer = new System.Windows.Forms.Timer { Interval = 100 };
                 timer.Tick += (s, e) => Answer();
                 timer.Start();
-                Form.Load += (s, e) => loaded.Set();
+                // Not Load: Mono raises Load while the form's window is still being made, before
+                // the form notes its thread, and an Invoke then runs on the calling thread.
+                Form.Shown += (s, e) => loaded.Set();
                 Application.Run(Form);
             });
             ui.SetApartmentState(ApartmentState.STA);
@@ -395,7 +397,7 @@ namespace Tests
                 app.Post("mnuSWUpdate_Click");
                 for (int i = 0; i < 100 && sw == null; i++) Thread.Sleep(100);
                 Func<string, Button> button = text => sw.Controls.OfType<Button>().First(b => b.Text == text);
-                Action<string> write = file => sw.Invoke((MethodInvoker)(() =>
+                Action<string> write = file => app.Form.Invoke((MethodInvoker)(() =>
                 {
                     MainFormRunner.Control<TextBox>(sw).Text = file;
                     button("Записать").PerformClick();
@@ -408,10 +410,10 @@ namespace Tests
 
                 write(large);
                 ProgressBar progress = MainFormRunner.Control<ProgressBar>(sw);
-                for (int i = 0; i < 100 && (int)sw.Invoke((Func<int>)(() => progress.Value)) == 0; i++) Thread.Sleep(100);
-                sw.Invoke((MethodInvoker)(() => button("Остановить").PerformClick()));
+                for (int i = 0; i < 100 && (int)app.Form.Invoke((Func<int>)(() => progress.Value)) == 0; i++) Thread.Sleep(100);
+                app.Form.Invoke((MethodInvoker)(() => button("Остановить").PerformClick()));
                 app.WaitFor("Запись ПО остановлена");
-                sw.Invoke((MethodInvoker)(() => sw.Close()));
+                app.Form.Invoke((MethodInvoker)(() => sw.Close()));
             }
             File.Delete(small);
             File.Delete(large);
