@@ -279,7 +279,13 @@ namespace Tests
                 ClickCell(app, zones, "dgvWiredZones", 0, "btnZoneEdit");
                 SetCell(app, zones, "dgvWiredZones", 0, "txtZoneMessage", "Дверь 2");
                 ClickCell(app, zones, "dgvWiredZones", 0, "btnZoneEdit");
-                SetCell(app, zones, "dgvWiredZones", 0, "cmbZoneType", "Изменение");
+                // The type cell's list as a click opens it, the first in this program run: the zone keeps
+                // its type until another item is picked and committed.
+                DataGridView dgv = F<DataGridView>(zones, "dgvWiredZones");
+                Ui(app, () => { dgv.CurrentCell = dgv.Rows[0].Cells["cmbZoneType"]; dgv.BeginEdit(true); });
+                Assert.Equal("Размыкание", app.Model.GetWiredZoneById(0).ok_value);
+                Ui(app, () => { ((ComboBox)dgv.EditingControl).SelectedItem = "Изменение"; dgv.EndEdit(); });
+                ClickCell(app, zones, "dgvWiredZones", 0, "cmbZoneType");
                 ClickCell(app, zones, "dgvWiredZones", 2, "btnZoneDelete");
 
                 app.Write();

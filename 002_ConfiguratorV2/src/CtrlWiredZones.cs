@@ -29,6 +29,9 @@ namespace ConfiguratorV2
             // precede InitializeComponent to affect its resources.
             Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo("en-US");
             InitializeComponent();
+            // Mono's combo cell reads the grid's BindingContext as it fills its editor; the form's, made by
+            // that first read, rebinds the grid, which commits the still empty editor as the zone's type.
+            dgvWiredZones.BindingContext = new BindingContext();
             CurrentModel = currentModel;
             ToolTipProvider.SubscribeToEvents(this.Controls);
         }

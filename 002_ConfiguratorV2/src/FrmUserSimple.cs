@@ -43,7 +43,7 @@ namespace ConfiguratorV2
             txtPhone.Text = CurrentOwner.Phone;
             btnUserAdvanced.Name = "btnUserAdvanced";
             btnUserAdvanced.Text = "Расширенные настройки";
-            btnUserAdvanced.SetBounds(87, 64, 118, 30);
+            btnUserAdvanced.SetBounds(87, 64, 112, 38);
             btnUserAdvanced.Click += btnUserAdvanced_Click;
             btnOk.Name = "btnOk";
             btnOk.Text = "Ок";

@@ -41,7 +41,7 @@ namespace ConfiguratorV2
             cmbZoneType.SelectedItem = CurrentZone.ok_value;
             btnZoneAdvaced.Name = "btnZoneAdvaced";
             btnZoneAdvaced.Text = "Расширенные настройки";
-            btnZoneAdvaced.SetBounds(87, 64, 118, 30);
+            btnZoneAdvaced.SetBounds(87, 64, 112, 38);
             btnZoneAdvaced.Click += btnZoneAdvaced_Click;
             btnOk.Name = "btnOk";
             btnOk.Text = "Ок";
