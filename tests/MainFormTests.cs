@@ -23,10 +23,16 @@ namespace Tests
         public string NextFile;
         public Action<Form> OnDialog;
         Thread ui;
+        // Program.Main shows a UI thread's exception and goes on; here the first one fails the test
+        // at Dispose instead of leaving Mono's exception dialog open.
+        Exception uiError;
+        ThreadExceptionEventHandler onError;
 
         public MainFormRunner(string logFile = null)
         {
             var loaded = new ManualResetEvent(false);
+            onError = (s, e) => uiError = uiError ?? e.Exception;
+            Application.ThreadException += onError;
             ui = new Thread(() =>
             {
                 Form = new MainForm(logFile ?? Path.GetTempFileName());
@@ -57,7 +63,8 @@ namespace Tests
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
             {
-                if (f == Form) continue;
+                // A form of another runner's thread is left to that thread.
+                if (f == Form || f.InvokeRequired) continue;
                 if (f.GetType().Name == "MessageBoxForm")
                 {
                     lock (Messages) Messages.Add((string)Field(f, "msgbox_text"));
@@ -79,7 +86,20 @@ namespace Tests
         public void Click(string handler, EventArgs e = null)
         {
             WaitIdle();
-            Form.Invoke(Handler(handler, e));
+            Finish(Form.BeginInvoke(Handler(handler, e)), handler);
+        }
+
+        /// <summary>Waits for a call on the UI thread; one that does not return fails with the forms left open.</summary>
+        public void Finish(IAsyncResult call, string what)
+        {
+            Assert.True(call.AsyncWaitHandle.WaitOne(120000), what + " did not return; " + State());
+            Form.EndInvoke(call);
+        }
+
+        string State()
+        {
+            lock (Messages) return "open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name))
+                + "; messages: " + string.Join(" / ", Messages) + "; UI error: " + uiError;
         }
 
         /// <summary>As Click, without waiting (for a handler whose dialog stays open).</summary>
@@ -166,17 +186,21 @@ namespace Tests
         public void Dispose()
         {
             WaitIdle();
-            Form.Invoke((MethodInvoker)(() =>
+            IAsyncResult close = Form.BeginInvoke((MethodInvoker)(() =>
             {
-                // The tooltip timer belongs to this UI thread; the next MainForm makes its own.
+                Form.Close();
+                // The tooltip timer belongs to this UI thread; the next MainForm makes its own. It
+                // goes after Close, whose disposed controls still stop it.
                 FieldInfo timer = typeof(MainForm).Assembly.GetType("ConfiguratorV2.ToolTipProvider").GetField("TipTimer", BindingFlags.Static | BindingFlags.NonPublic);
                 if (timer.GetValue(null) != null) ((IDisposable)timer.GetValue(null)).Dispose();
                 timer.SetValue(null, null);
-                Form.Close();
             }));
-            ui.Join(10000);
+            bool ended = close.AsyncWaitHandle.WaitOne(120000) && ui.Join(10000);
             Communicator.DataReceived -= (Communicator.DataReceivedEventHandler)Delegate.CreateDelegate(
                 typeof(Communicator.DataReceivedEventHandler), Form, "Communicator_DataReceived");
+            Application.ThreadException -= onError;
+            Assert.True(ended, "MainForm's thread still runs after Close; " + State());
+            Assert.Null(uiError);
         }
     }
 
@@ -261,7 +285,7 @@ namespace Tests
                 var finished = new ManualResetEvent(false);
                 app.Form.Comm.WorkFinished += (s, e) => finished.Set();
                 // The panel answers a GET line with a record, not DONE!, so Write refuses it ten times.
-                app.Form.Comm.SendData(new List<string> { "GET5" }, Communicator.WorkTypes.Write);
+                app.Form.Invoke((MethodInvoker)(() => app.Form.Comm.SendData(new List<string> { "GET5" }, Communicator.WorkTypes.Write)));
                 app.WaitFor("Невозможно прочитать либо записать данные");
                 app.WaitFor("Часть настроек записать неудалось");
                 Assert.True(finished.WaitOne(10000));
