@@ -90,7 +90,7 @@ namespace Tests
         }
 
         /// <summary>Waits for a call on the UI thread; one that does not return fails with the forms left open.</summary>
-        public void Finish(IAsyncResult call, string what)
+        void Finish(IAsyncResult call, string what)
         {
             Assert.True(call.AsyncWaitHandle.WaitOne(120000), what + " did not return; " + State());
             Form.EndInvoke(call);
