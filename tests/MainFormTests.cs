@@ -73,6 +73,11 @@ namespace Tests
                 else if (f.GetType().Name == "DialogForm")
                 {
                     object dialog = Field(f, "owner");
+                    // Mono opens the dialog in the folder it saved last (~/.mono/mwf_config); when that
+                    // is gone, its button shows a message inside this timer's tick, which Mono does not
+                    // tick again. So first, as a user would, go to the file's own folder.
+                    object view = Field(dialog, "mwfFileView");
+                    view.GetType().GetMethod("ChangeDirectory", new[] { typeof(object), typeof(string) }).Invoke(view, new object[] { null, Path.GetDirectoryName(NextFile) });
                     ((ComboBox)Field(dialog, "fileNameComboBox")).Text = NextFile;
                     ((Button)Field(dialog, "openSaveButton")).PerformClick();
                 }
@@ -98,7 +103,7 @@ namespace Tests
 
         string State()
         {
-            lock (Messages) return "open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name))
+            lock (Messages) return "open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " " + Field(f, "msgbox_text")))
                 + "; messages: " + string.Join(" / ", Messages) + "; UI error: " + uiError;
         }
 
