@@ -107,11 +107,11 @@ namespace Tests
                 + "; messages: " + string.Join(" / ", Messages) + "; UI error: " + uiError;
         }
 
-        /// <summary>As Click, without waiting (for a handler whose dialog stays open).</summary>
-        public void Post(string handler)
+        /// <summary>As Click, without waiting (for a handler whose dialog stays open); the call ends with the handler.</summary>
+        public IAsyncResult Post(string handler)
         {
             WaitIdle();
-            Form.BeginInvoke(Handler(handler, null));
+            return Form.BeginInvoke(Handler(handler, null));
         }
 
         /// <summary>
@@ -423,7 +423,7 @@ namespace Tests
                 app.ChoosePort(Panel.PortName);
                 Form sw = null;
                 app.OnDialog = f => sw = f as FrmSWUpdate ?? sw;
-                app.Post("mnuSWUpdate_Click");
+                IAsyncResult shown = app.Post("mnuSWUpdate_Click");
                 for (int i = 0; i < 100 && sw == null; i++) Thread.Sleep(100);
                 Func<string, Button> button = text => sw.Controls.OfType<Button>().First(b => b.Text == text);
                 Action<string> write = file => app.Form.Invoke((MethodInvoker)(() =>
@@ -443,6 +443,9 @@ namespace Tests
                 app.Form.Invoke((MethodInvoker)(() => button("Остановить").PerformClick()));
                 app.WaitFor("Запись ПО остановлена");
                 app.Form.Invoke((MethodInvoker)(() => sw.Close()));
+                // Mono runs queued calls inside the dialog's loop; MainForm closed there would not end
+                // its own loop, so it closes after the dialog's ShowDialog returned, as a user's can.
+                Assert.True(shown.AsyncWaitHandle.WaitOne(30000));
             }
             File.Delete(small);
             File.Delete(large);
