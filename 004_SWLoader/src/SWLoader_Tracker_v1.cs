@@ -123,14 +123,14 @@ namespace SWLoader
                     ///////////////////////////////////////////
                     ErrorReceived = false;
 
-                    for (cnt = 0; cnt < numOfpages; cnt++)
+                    for (cnt = 0; cnt < numOfpages || ErrorReceived; cnt++)
                     {
 
                         if (stop_writing)
                             break;
                         // A rejected page is retried by stepping cnt back, so the loop's increment
-                        // lands on the same page again. The counter resets on every '!' reply, so
-                        // the limit of 100 applies to consecutive failures only.
+                        // lands on the same page again, the last one included. The counter resets
+                        // on every '!' reply, so the limit of 100 applies to consecutive failures only.
                         if (ErrorReceived)
                         {
                             cnt--;
@@ -208,12 +208,11 @@ namespace SWLoader
                     sp.ReadChar();
                     sp.ReadChar();
 
-                    for (cnt = 0; cnt < EpromFile.Count; cnt++)
+                    for (cnt = 0; cnt < EpromFile.Count || ErrorReceived; cnt++)
                     {
                         if(stop_writing) break;
                         // Same retry scheme as for pages, with a limit of 10 consecutive failures.
-                        // This limit does not set stop_writing, so WriteComplete is still raised
-                        // afterwards.
+                        // Like the page limit, it sets stop_writing, so WriteComplete is not raised.
                         if (ErrorReceived)
                         {
                             NumOfErrors++;
@@ -222,6 +221,7 @@ namespace SWLoader
                             {
                                 if (WritingError != null)
                                     WritingError(this, null);
+                                stop_writing = true;
                                 break;
                             }
                         }
@@ -278,7 +278,13 @@ namespace SWLoader
             }
             catch
             {
-                if (WritingError != null)
+                // StopWriting closes the port under a blocked read, which throws here.
+                if (stop_writing)
+                {
+                    if (WriteSuspend != null)
+                        WriteSuspend(this, null);
+                }
+                else if (WritingError != null)
                     WritingError(this, null);
             }
             finally
@@ -304,6 +310,7 @@ namespace SWLoader
                 // throws, and the catch turns it into a false return.
                 if (sp.IsOpen) sp.Close();
 
+                sp.PortName = portName;
                 sp.Open();
             }
             catch (Exception)
