@@ -34,6 +34,28 @@ namespace Tests
         }
 
         [Fact]
+        public void OwnerSwitchedOnWithoutPhoneIsWritten()
+        {
+            Assert.StartsWith("SET001100" + new string('a', 12) + "1", new Multizone_HW3.Owner(0) { owner_on = true }.ToString());
+            Assert.StartsWith("SET001100" + new string('a', 13) + "1", new Multizone_HW1.Owner(0) { owner_on = true }.ToString());
+        }
+
+        [Fact]
+        public void Hw1ReadListAsksForAllFourWiredZones()
+        {
+            Assert.Contains(Multizone_HW1.WiredZone.RequestZone(4), Multizone_HW1.GetAllReadCommands(ConfiguratorTypes.Unknown));
+        }
+
+        [Fact]
+        public void TrackerDigitalZoneModeRoundTrips()
+        {
+            var zone = new Tracker_v1.DigitalZone(1) { ZoneMode = "Change", OnOffGuard = true };
+            var parsed = new Tracker_v1.DigitalZone("DZONE" + zone.ToString().Substring(6) + "00");
+            Assert.Equal("Change", parsed.ZoneMode);
+            Assert.True(parsed.OnOffGuard);
+        }
+
+        [Fact]
         public void TrackerOwnerRoundTripsAndTypesByPrefix()
         {
             var owner = new Tracker_v1.Owner(3) { Phone = "+380501234567", Name = "Ivan" };

@@ -16,16 +16,15 @@ namespace Encoders
             {
                 try
                 {
-                    string[] groupArray = groupString.Split(';');
+                    string[] groupArray = groupString.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                     foreach (string str in groupArray)
-                        result += (int)Math.Pow(2, double.Parse(str));
+                        result |= (int)Math.Pow(2, double.Parse(str));
 
                 }
                 catch { result = 0; }
 
             }
-            // The cast keeps only the low 8 bits, so an index of 8 or more adds nothing, and an
-            // index of 9 or more leaves a sum that wraps.
+            // The cast keeps only the low 8 bits, so an index of 8 or more adds nothing.
             return (byte)result;
         }
         /// <summary>
@@ -109,7 +108,7 @@ namespace Encoders
             List<string> result = new List<string>();
             for (int i = 1; i <= 10; i++)
                 result.Add(Owner.RequestOwner(i));
-            for (int i = 1; i <= 3; i++)
+            for (int i = 1; i <= 4; i++)
                 result.Add(WiredZone.RequestZone(i));
             for (int i = 1; i <= 12; i++)
                 result.Add(RadioZone.RequestZone(i));
@@ -203,7 +202,7 @@ namespace Encoders
         {
             public static string Filter = "owner";
             public int Id;
-            private string _Phone;
+            private string _Phone = "";
             public static int PHONE_MAX_LENGTH = 14;
             private byte phone_len;
             public bool call;
@@ -301,8 +300,8 @@ namespace Encoders
             public Owner(int id)
             {
                 Id = id;
-                // An empty phone is rejected by the setter, so _Phone stays null. The Phone getter
-                // still returns "" because owner_on is false here.
+                // An empty phone is rejected by the setter, so _Phone stays "". The Phone getter
+                // returns "" because owner_on is false here.
                 Phone = "";
                 phone_len = 0;
                 call = true;

@@ -252,13 +252,12 @@ namespace Encoders
             {
                 try
                 {
-                    string[] groups = groupString.Split(new char[] { ';' });
+                    string[] groups = groupString.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                     foreach (string group in groups)
                     {
-                        // Adding the bits means a repeated number counts twice: "1;1" gives 4, the
-                        // same as "2". Numbers above 7 produce bits past the byte, and the final
-                        // cast drops them.
-                        result += (int)Math.Pow(2, double.Parse(group));
+                        // A repeated number sets its bit once. Numbers above 7 produce bits past
+                        // the byte, and the final cast drops them.
+                        result |= (int)Math.Pow(2, double.Parse(group));
                     }
                 }
                 catch
@@ -1147,7 +1146,7 @@ namespace Encoders
         public class Owner
         {
             public int Id;
-            string _Phone;
+            string _Phone = "";
             byte phone_len;
             public bool call;
             public bool sms;
@@ -1271,8 +1270,8 @@ namespace Encoders
             public Owner(int id)
             {
                 Id = id;
-                // The setter ignores "", so _Phone stays unset, and Phone still reads "" because
-                // owner_on is false.
+                // The setter ignores "", so _Phone stays "", and Phone reads "" because owner_on is
+                // false.
                 Phone = "";
                 phone_len = 0;
                 call = true;

@@ -1061,8 +1061,8 @@ namespace Encoders
                 if (this._ZoneMode == DigitalZoneMode.NormallyClosed) this.NormalState = DigitalZonePhysicalState.Closed;
                 if (this._ZoneMode == DigitalZoneMode.NormallyOpen) this.NormalState = DigitalZonePhysicalState.Open;
                 ret_val += (DigitalZone.PhysicalStateToBool(this.NormalState) ? "1" : "0");
-                // The mode is written with plain ToString(), as a single digit 0 to 2.
-                ret_val += ZoneModeToByte(this._ZoneMode).ToString();
+                // The mode is written as two hex digits, as the parser reads it.
+                ret_val += ZoneModeToByte(this._ZoneMode).ToString("X2");
                 ret_val += this._OnOffGuard ? "1" : "0";
                 return ret_val;
             }
