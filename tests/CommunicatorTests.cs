@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.IO.Ports;
 using System.Linq;
 using System.Threading;
@@ -18,6 +19,7 @@ namespace Tests
         readonly List<string> received = new List<string>();
         readonly List<string> messages = new List<string>();
         readonly AutoResetEvent finished = new AutoResetEvent(false), answered = new AutoResetEvent(false);
+        readonly string port;
         int answers;
 
         public CommunicatorTests(PanelFixture panel)
@@ -31,7 +33,8 @@ namespace Tests
             comm.SetCheckConnectionBeforeWork(true);
             bool established = false;
             comm.ConnectionEstablished += (s, e) => established = true;
-            comm.Connect(panel.PortName, Handshake.None);
+            port = panel.PortName;
+            comm.Connect(port, Handshake.None);
             Assert.True(established && comm.ConnectionStatus());
         }
 
@@ -91,6 +94,42 @@ namespace Tests
             Assert.Matches("^fwdc70[0-9A-F]{6}004001004\\|", Received("fwdc").Single());
             comm.SendData(new List<string> { Multizone_HW3.GetDisableCommand() }, Communicator.WorkTypes.CommandWithAnswer);
             Assert.True(finished.WaitOne(10000));
+        }
+
+        [Fact]
+        public void PartOfALineIsNoAnswer()
+        {
+            // "GETx" gets no reply; the panel's end of the pair (stubs/start-panel.sh) then sends a
+            // line start with no line end.
+            comm.SendData(new List<string> { "GET000", "GETx" }, Communicator.WorkTypes.Read);
+            Assert.True(answered.WaitOne(10000));
+            Thread.Sleep(300);
+            using (FileStream panelEnd = new FileStream(Path.Combine(Path.GetTempPath(), "panel-" + port.Substring(11)), FileMode.Open, FileAccess.Write, FileShare.ReadWrite))
+                panelEnd.Write(new byte[] { (byte)'o' }, 0, 1);
+            Assert.False(answered.WaitOne(3000));
+            Assert.Single(Received("owner"));
+        }
+
+        [Fact]
+        public void WriteThatFailsOnEachTryIsReportedAsFailed()
+        {
+            // The port closed as the run starts makes each try throw, as a port lost mid-write would.
+            comm.WorkStarted += (s, e) => comm.Disconnect();
+            comm.SendData(new List<string> { "SETx" }, Communicator.WorkTypes.Write);
+            Assert.True(finished.WaitOne(10000));
+            Assert.Equal(new[] { "Часть настроек записать неудалось" }, messages);
+        }
+
+        [Fact]
+        public void SendDataNeedsNoWorkOrAnswerHandlers()
+        {
+            comm.Disconnect();
+            Communicator bare = new Communicator(Multizone_HW3.NewLine, Multizone_HW3.CheckSumSeparator, true);
+            bare.Connect(port, Handshake.None);
+            bare.SendData(new List<string> { "GET000" }, Communicator.WorkTypes.Read);
+            Thread.Sleep(3000);
+            bare.Disconnect();
+            Assert.Single(Received("owner"));
         }
     }
 }

@@ -164,7 +164,8 @@ namespace ComCommunicator
         {
             {
                 // A new SerialPort is created on every call; a port from an earlier Connect is
-                // dropped without being closed here.
+                // closed first.
+                PORT.Close();
                 PORT = null;
                 PORT = new SerialPort();
                 PORT.PortName = portName;
@@ -432,9 +433,11 @@ namespace ComCommunicator
         {
             lock (PortLocker)
             {
+                bool lineRead = false;
                 try
                 {
                     ReceivedString = PORT.ReadLine();
+                    lineRead = true;
 
 
                     bool crc_ok = CheckCRCFromDevice(ReceivedString);
@@ -474,9 +477,9 @@ namespace ComCommunicator
                     PORT.DiscardOutBuffer();
                 }
 
-                // Runs even after a caught read exception, checking the previous contents of
-                // ReceivedString.
-                if (CheckAnswerAllowed(ReceivedString))
+                // Only a line read here releases the sender; after a failed read ReceivedString
+                // still holds the previous one.
+                if (lineRead && CheckAnswerAllowed(ReceivedString))
                 {
                     are.Set();
                 }
@@ -511,6 +514,7 @@ namespace ComCommunicator
                 Console.WriteLine(e.Message);
                 Console.WriteLine(e.StackTrace);
                 Console.WriteLine("**************************************");
+                ShowMessageToUser(e.Message);
             }
         }
 
@@ -527,7 +531,7 @@ namespace ComCommunicator
             AutoResetEvent are = ((DataToSend)data).are;
             Communicator.WorkFinishedEventHandler workfinished = ((DataToSend)data).workfinished;
             WorkTypes type = ((DataToSend)data).type;
-            ((DataToSend)data).workstarted(null, new WorkEventArgs(type, (UInt16)commands.Count));
+            if (((DataToSend)data).workstarted != null) ((DataToSend)data).workstarted(null, new WorkEventArgs(type, (UInt16)commands.Count));
             // process commands
             StringDelegate userMessageDelegate = ((DataToSend)data).userMessageDelegate;
             EventHandler errorInCommunication= ((DataToSend)data).errorInCommunication;
@@ -570,7 +574,7 @@ namespace ComCommunicator
                             if (DataReceived != null && type != WorkTypes.CommandWithAnswer) DataReceived(null, new DataReceivedEventArgs(ReceivedString));
                             Console.WriteLine("sendData after " + data2send + " " + ReceivedString);
 
-                            ((DataToSend)data).answerreceived(null, null);
+                            if (((DataToSend)data).answerreceived != null) ((DataToSend)data).answerreceived(null, null);
                         }
                     }
                     catch (Exception e)
@@ -578,6 +582,8 @@ namespace ComCommunicator
                         Console.WriteLine(e.Message);
                         Console.WriteLine(e.StackTrace);
                         numberOfErrors++;
+                        if (numberOfErrors >= 10)
+                            NumberOfErrors++;
                         Console.WriteLine("numberOfErrors=" + numberOfErrors);
                         CommandSuccessfull = false;
                     }
@@ -602,7 +608,7 @@ namespace ComCommunicator
             }
             // Keeps the thread alive one more second before WorkFinished.
             Thread.Sleep(1000);
-            workfinished(null, new WorkEventArgs(type, (UInt16)commands.Count));
+            if (workfinished != null) workfinished(null, new WorkEventArgs(type, (UInt16)commands.Count));
         }
 
         /// <summary>
@@ -749,8 +755,6 @@ namespace ComCommunicator
                 DataToSend data = new DataToSend(PORT, Commands, are, WorkFinished, WorkStarted,
                     DataReceivedToLog, Type, AnswerReceived, ErrorInCommunication, UserMessageDelegate);
 
-                // WorkStarted, WorkFinished and AnswerReceived are called without null checks, so
-                // missing handlers throw on the worker thread.
                 DataSender.Start(data);
             }
             catch (Exception e)
