@@ -326,8 +326,22 @@ namespace Tests
                 app.Model.GetOtherSettings().AP_name = "changed.apn";
                 app.Click("mnuReadModel_Click");
                 Assert.Equal(saved, app.Model.GetSaveCommands());
+
+                // A file of other objects is refused before any of them is made.
+                using (Stream other = File.Create(file))
+                    new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(other, new NotAModel());
+                app.Click("mnuReadModel_Click");
+                Assert.False(NotAModel.Made);
             }
             File.Delete(file);
+        }
+
+        [Serializable]
+        public class NotAModel
+        {
+            public static bool Made;
+            [System.Runtime.Serialization.OnDeserialized]
+            void Loaded(System.Runtime.Serialization.StreamingContext c) { Made = true; }
         }
 
         [Fact]

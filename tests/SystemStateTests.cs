@@ -34,6 +34,7 @@ namespace Tests
                 var motion = Multizone_HW3.GetSensorTypes().First(t => t.FirstByte == 0x40);
                 Assert.True(model.AddSensorToZone((byte)zone.Id, 0x40000001, motion, "Движение 1"));
                 Assert.True(model.AddSensorToZone((byte)zone.Id, 0x40000002, motion, "Движение 2"));
+                Assert.Empty(model.GetActiveRadioZones((byte)(zone.Id + 1)));
                 model.Keyboards[0].active = true;
                 model.Keyboards[0].code_crc16 = 0x70ABCDEF;
                 foreach (int fob in new[] { 2, 5 })
@@ -71,6 +72,10 @@ namespace Tests
                     Assert.Equal(new[] { "3", "6" }, rows.Skip(3).Where(r => !r.IsNewRow).Select(r => r.Cells["RSensorGlobalId"].Value.ToString()));
                     Assert.Contains(grid("dgvEnviromentState").Rows.Cast<DataGridViewRow>(), r => Convert.ToString(r.Cells["txtValue"].Value).EndsWith("dbm"));
                 }));
+
+                // Another screen releases the state screen.
+                app.Form.Invoke((MethodInvoker)(() => ((ToolStripButton)MainFormRunner.Field(app.Form, "tsBtnSystemSettings")).PerformClick()));
+                Assert.True(state.IsDisposed);
             }
         }
 
@@ -140,6 +145,10 @@ namespace Tests
                     Form dialog = new Form();
                     Button ok = new Button { Name = "btnOk" };
                     dialog.Controls.Add(ok);
+                    // A separator at a menu's top level is skipped.
+                    MenuStrip menu = new MenuStrip();
+                    menu.Items.AddRange(new ToolStripItem[] { new ToolStripSeparator(), new ToolStripMenuItem("Файл") });
+                    dialog.Controls.Add(menu);
                     Call("SubscribeToEvents", dialog.Controls);
                     dialog.Show();
                     Call("MouseEnter", ok, EventArgs.Empty);

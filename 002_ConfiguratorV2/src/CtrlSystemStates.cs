@@ -38,9 +38,11 @@ namespace ConfiguratorV2
                 {
                     //unsubscribe from CommWorkFinished event
                     Comm.WorkFinished -= new ComCommunicator.Communicator.WorkFinishedEventHandler(Comm_WorkFinished);
+                    if (components != null) components.Dispose();
                 }
                 isDisposed = true;
             }
+            base.Dispose(disposeManaged);
         }
         private void ShowWiredZones()
         {
@@ -102,7 +104,7 @@ namespace ConfiguratorV2
                 System.Drawing.Color clr = System.Drawing.Color.White;
                 // Row background defaults to White; otherwise the stored value is taken as a
                 // 32-bit ARGB integer, e.g. -65536 (0xFFFF0000) gives opaque red.
-                if (dr["Color"] != null)
+                if (dr["Color"] != DBNull.Value)
                     clr = System.Drawing.Color.FromArgb(Convert.ToInt32(dr["Color"]));
 
                 row.DefaultCellStyle.BackColor = clr;

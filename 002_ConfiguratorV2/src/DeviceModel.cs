@@ -227,11 +227,10 @@ namespace ConfiguratorV2
         /// </summary>
         public void Add(string message)
         { 
-            // There is no return after this branch, so a forwarded message still falls through to
-            // the other filters and can also land in NotDecodedStrings.
             if(message.StartsWith(ForwardedMessage.Filter))
             {
                 RiseForwardedMessageReceivedEvent(new ForwardedMessage(message));
+                return;
             }
 
             if (message.StartsWith(ADCZone.Filter))
@@ -1250,15 +1249,12 @@ namespace ConfiguratorV2
             return result;
         }
 
-        /// <summary>
-        /// The zoneNum argument is not used in the filter, so every active sensor is returned.
-        /// </summary>
         public List<RadioSensor> GetActiveRadioZones(byte zoneNum)
         {
             List<RadioSensor> result = new List<RadioSensor>();
             foreach (KeyValuePair<int, RadioSensor> own in RadioSensors)
             {
-                if (own.Value.active)
+                if (own.Value.active && (own.Value.zone_id == zoneNum))
                     result.Add(own.Value);
             }
 

@@ -304,6 +304,7 @@ namespace ConfiguratorV2
                 {
                     g.Dispose();
                 }
+                attributes.Dispose();
             }
             //dispose the Graphics object
 
@@ -443,6 +444,7 @@ namespace ConfiguratorV2
                      fs = new FileStream(ofd.FileName, FileMode.Open);
                      System.Runtime.Serialization.Formatters.Binary.BinaryFormatter br =
             new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                     br.Binder = new ModelFileBinder();
                      CurrentModel = (DeviceModel)br.Deserialize(fs);
                      CurrentModel.SetOwningForm(this);
                 }
@@ -454,6 +456,47 @@ namespace ConfiguratorV2
                 {
                     if (fs != null) fs.Close();
                 }
+            }
+        }
+
+        /// <summary>
+        /// A model file gives only the types a saved DeviceModel holds: the model, the encoder's
+        /// records and enums, the Dictionary, KeyValuePair, comparer and List around them, and
+        /// primitives. Any other type stops the load before it is made.
+        /// </summary>
+        private class ModelFileBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == null || !Allowed(type))
+                {
+                    throw new System.Runtime.Serialization.SerializationException("Недопустимый тип в файле модели: " + typeName);
+                }
+                return type;
+            }
+
+            private static bool Allowed(Type type)
+            {
+                if (type.IsGenericType)
+                {
+                    Type def = type.GetGenericTypeDefinition();
+                    if (def != typeof(System.Collections.Generic.Dictionary<,>) && def != typeof(System.Collections.Generic.KeyValuePair<,>) &&
+                        def != typeof(System.Collections.Generic.List<>) && def != System.Collections.Generic.EqualityComparer<int>.Default.GetType().GetGenericTypeDefinition())
+                    {
+                        return false;
+                    }
+                    foreach (Type arg in type.GetGenericArguments())
+                    {
+                        if (!Allowed(arg)) return false;
+                    }
+                    return true;
+                }
+                for (Type outer = type; outer != null; outer = outer.DeclaringType)
+                {
+                    if (outer == typeof(Encoders.Multizone_HW3)) return true;
+                }
+                return type == typeof(DeviceModel) || type.IsPrimitive || type == typeof(string);
             }
         }
 
@@ -615,6 +658,7 @@ namespace ConfiguratorV2
                         Console.WriteLine("Exception during log saving");
                         Console.WriteLine(ex.Message);
                         Console.WriteLine(ex.StackTrace);
+                        Message.Show(this, "Не удалось сохранить лог" + Environment.NewLine + ex.Message);
                     }
                 }
             }

@@ -19,6 +19,7 @@ namespace ConfiguratorV2
 
             _Rect.Height -= 1;
             _Gr.DrawString(_Text, _Font, _Brush, _Rect, sf);
+            sf.Dispose();
         }
 
         /// <summary>
@@ -66,7 +67,10 @@ namespace ConfiguratorV2
             Point p2 = new Point();
             p2.X = oRectangle.X + oRectangle.Width - 1;
             p2.Y = p1.Y;
-            e.Graphics.DrawLine(new Pen(SystemColors.ControlDark, 1), p1, p2);
+            using (Pen pen = new Pen(SystemColors.ControlDark, 1))
+            {
+                e.Graphics.DrawLine(pen, p1, p2);
+            }
 
             DrawString(_TopText, oRectangle, e.Graphics, fnt, fntBr);
 
@@ -91,6 +95,9 @@ namespace ConfiguratorV2
                 r.Width = cw;
                 DrawString(hdr, r, e.Graphics, fnt, fntBr);
             }
+            bkgrBr.Dispose();
+            fnt.Dispose();
+            fntBr.Dispose();
         }
     }
 }

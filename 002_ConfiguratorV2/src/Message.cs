@@ -54,16 +54,17 @@ namespace ConfiguratorV2
         /// <param name="Message">Text Message</param>
         public static void Show(object owner, string Message)
         {
-            // Only an object whose direct base type is Form is used as the owner; a subclass of a
-            // subclass, or Form itself, fails this test and gets a new window. A null owner throws
-            // here, before the try block.
-            if (owner.GetType().BaseType != typeof(System.Windows.Forms.Form))
+            // Any Form is used as the owner; another object, such as a user control, gets a new
+            // window, released after the message. A null owner throws here, before the try block.
+            bool newOwner = !typeof(System.Windows.Forms.Form).IsAssignableFrom(owner.GetType());
+            if (newOwner)
             {
                 owner = new System.Windows.Forms.Form();
-                ((System.Windows.Forms.Form)owner).Name = "WGC-103 Configurator";
+                ((System.Windows.Forms.Form)owner).Text = "WGC-103 Configurator";
             }
 
             ShowMessageBox((Form)owner, Message);
+            if (newOwner) ((Form)owner).Dispose();
         }
 
         #endregion

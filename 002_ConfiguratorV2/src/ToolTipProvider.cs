@@ -49,9 +49,10 @@ namespace ConfiguratorV2
                 XmlSerializer serializer = new XmlSerializer(typeof(SerializableDictionary<string, string>));
                 // The file is overwritten with the full set of tips. On any failure, the error
                 // message is shown and the in-memory tips are kept.
-                TextWriter TxtWriter = new StreamWriter(FileName);
-                serializer.Serialize(TxtWriter, ToolTips);
-                TxtWriter.Close();
+                using (TextWriter TxtWriter = new StreamWriter(FileName))
+                {
+                    serializer.Serialize(TxtWriter, ToolTips);
+                }
             }
             catch (Exception error) { MessageBox.Show(error.Message); }
         }
@@ -61,11 +62,12 @@ namespace ConfiguratorV2
             try
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(SerializableDictionary<string, string>));
-                TextReader reader = new StreamReader(FileName);
-                // Replaces the whole in-memory set. If reading fails, the previous set, initially
-                // empty, stays in use.
-                ToolTips = (SerializableDictionary<string, string>)serializer.Deserialize(reader);
-                reader.Close();
+                using (TextReader reader = new StreamReader(FileName))
+                {
+                    // Replaces the whole in-memory set. If reading fails, the previous set, initially
+                    // empty, stays in use.
+                    ToolTips = (SerializableDictionary<string, string>)serializer.Deserialize(reader);
+                }
             }
             catch (Exception error) { MessageBox.Show(error.Message); }
         }
@@ -134,7 +136,7 @@ namespace ConfiguratorV2
                     CurrentToolTip.Hide(PrevParentControl);
                 }
 
-
+            if (CurrentToolTip != null) CurrentToolTip.Dispose();
 
             CurrentToolTip = new ToolTip();
             CurrentToolTip.ShowAlways = false;
@@ -179,8 +181,8 @@ namespace ConfiguratorV2
                 txtbx.TabIndex = 0;
 
                 // A multiline TextBox breaks lines only on CRLF, so bare LF line endings from the
-                // file are converted for editing.
-                value = value.Replace("\n", "\r\n");
+                // file are converted for editing; a tip saved in this session keeps its CRLF.
+                value = value.Replace("\r\n", "\n").Replace("\n", "\r\n");
                 txtbx.Text = value;
                 frm.Controls.Add(txtbx);
 
@@ -199,6 +201,7 @@ namespace ConfiguratorV2
                 // The text is read after the dialog closes, whatever the result. The caller uses
                 // it only on OK.
                 Value = txtbx.Text;
+                frm.Dispose();
 
                 return result;
 
@@ -243,9 +246,10 @@ namespace ConfiguratorV2
         {
             strip.ShowItemToolTips = false;
 
-            foreach (ToolStripMenuItem mnitem in strip.Items)
+            foreach (ToolStripItem mnitem in strip.Items)
             {
-                SubscribeMenueItem(mnitem);
+                if (!(mnitem is ToolStripMenuItem)) continue;
+                SubscribeMenueItem((ToolStripMenuItem)mnitem);
             }
         }
 
