@@ -71,7 +71,7 @@ namespace Tests
             Call(app, page, grid + "_CellClick", dgv, new DataGridViewCellEventArgs(dgv.Columns[column].Index, row));
         }
 
-        // A typed cell value, then the click that ends the edit (which the pages skip).
+        // A typed cell value, then a click on its cell.
         static void SetCell(MainFormRunner app, Control page, string grid, int row, string column, object value)
         {
             Ui(app, () => F<DataGridView>(page, grid).Rows[row].Cells[column].Value = value);
@@ -242,6 +242,7 @@ namespace Tests
                     if (tab == "tabNewKeyboard") Search(app, dev, "btnSearchKeyboard", "txtKeyboardId", "btnSaveKeyboard");
                     if (tab == "tabNewIButton") Ui(app, () => Press(dev, "btnSaveIButton"));
                     app.Form.EndInvoke(adding);
+                    Assert.Equal(DialogResult.OK, dev.DialogResult);
                 }
                 DataGridView grid = F<DataGridView>(devices, "dgvOnOffDevices");
                 Func<string, int> row = type => grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells["txtDevType"].Value == type).Index;
@@ -333,6 +334,20 @@ namespace Tests
                     Search(app, sensor, "btnSearchSensor", "txtSensorCodeCRC16", "btnSensorSave");
                     app.Form.EndInvoke(adding);
                 }
+                // The panel reports the shown code again, then the user types another: its own
+                // type is looked up.
+                Form again = null;
+                Answer<FrmNewSensor>(f => again = f);
+                IAsyncResult searching = Start(app, garage, "btnAddRadioSensor_Click");
+                Wait(() => again != null);
+                Ui(app, () => Press(again, "btnSearchSensor"));
+                Wait(() => F<Control>(again, "txtSensorCodeCRC16").Text.Length == 8 && F<Control>(again, "btnSearchSensor").Text == "Поиск");
+                app.Model.Add("fwdc" + F<Control>(again, "txtSensorCodeCRC16").Text + "003001255");
+                string type = null;
+                Ui(app, () => { Set(again, "txtSensorCodeCRC16", "90000001"); type = F<Control>(again, "lblSensorType").Text; Press(again, "btnSensorCancel"); });
+                app.Form.EndInvoke(searching);
+                Assert.Equal("WS-801 (Датчик затопления)", type);
+
                 SetCell(app, garage, "dgvRadioSensors", 0, "txtSensorName", "Ворота");
                 ClickCell(app, garage, "dgvRadioSensors", 1, "txtSensorDelete");
 

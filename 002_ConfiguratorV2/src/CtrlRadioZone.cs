@@ -10,8 +10,8 @@ namespace ConfiguratorV2
   public partial class CtrlRadioZone : UserControl
   {
     /// <summary>
-    /// Rows are rebuilt from the model on every layout pass, so grid cells hold no state that the
-    /// model lacks.
+    /// Rows are filled from the model on the first layout pass and rebuilt after each change, so
+    /// grid cells hold no state that the model lacks.
     /// </summary>
     byte ZoneId = 0;
     DeviceModel CurrentModel = null;
@@ -87,6 +87,8 @@ namespace ConfiguratorV2
 
     private void CtrlRadioZone_Layout(object sender, LayoutEventArgs e)
     {
+      // Later layout passes keep the name cell the user had unlocked.
+      Layout -= CtrlRadioZone_Layout;
       ShowSensors();
     }
 
@@ -145,8 +147,9 @@ namespace ConfiguratorV2
         {
           sensor.Name = name;
 
-          // The rebuild below locks the name cell again.
-          IgnoreEditClick = true;
+          // The rebuild below locks the name cell again. Only a click ends the edit with a mouse
+          // button down; Enter or Tab leave no click to skip.
+          IgnoreEditClick = MouseButtons != MouseButtons.None;
           DataChanged = true;
         }
       }

@@ -61,6 +61,7 @@ namespace ConfiguratorV2
             {
                 FrmRadioZoneSimple frmZoneInput = new FrmRadioZoneSimple(newZone, CurrentModel);
                 frmZoneInput.ShowDialog();
+                frmZoneInput.Dispose();
             }
             else
                 Message.Show(this,"Нет места для новой беспроводной зоны");
@@ -71,8 +72,9 @@ namespace ConfiguratorV2
 
         private void CtrlRadioZones_Layout(object sender, LayoutEventArgs e)
         {
-            // Every layout pass reloads the grid and checkboxes from the model, dropping any
-            // unsaved cell state.
+            // The first layout pass loads the grid and checkboxes from the model; later ones keep
+            // the cell state, and the handlers reload after each change.
+            Layout -= CtrlRadioZones_Layout;
             ShowDeviceRadioZones();
         }
 
@@ -96,6 +98,7 @@ namespace ConfiguratorV2
             {
                 FrmRadioZoneAdvaced zoneAdvanced = new FrmRadioZoneAdvaced(zone,CurrentModel,message,false);
                 zoneAdvanced.ShowDialog();
+                zoneAdvanced.Dispose();
 
                 ShowDeviceRadioZones();
             }
@@ -139,8 +142,9 @@ namespace ConfiguratorV2
                     zone.sms_text = message;
                     // The click that ends an edit can reach CellClick after the grid has already
                     // been rebuilt. Skipping that one click keeps it from being taken as an Edit,
-                    // Advanced or Delete press.
-                    IgnoreEditClick = true;
+                    // Advanced or Delete press. Only a click ends the edit with a mouse button
+                    // down; Enter or Tab leave no click to skip.
+                    IgnoreEditClick = MouseButtons != MouseButtons.None;
                     DataChanged = true;
                 }
             }
@@ -210,6 +214,7 @@ namespace ConfiguratorV2
 
             FrmServiceZoneAdvaced serviceZoneAdvanced = new FrmServiceZoneAdvaced(currZone,CurrentModel);
             serviceZoneAdvanced.ShowDialog();
+            serviceZoneAdvanced.Dispose();
 
             ShowServiceZones();
         }

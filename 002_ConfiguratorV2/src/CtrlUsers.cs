@@ -58,6 +58,7 @@ namespace ConfiguratorV2
 			{
 				FrmUserSimple frm = new FrmUserSimple(owner, CurrentModel, Comm);
 				frm.ShowDialog();
+				frm.Dispose();
 			}
 			else
 			{
@@ -119,6 +120,7 @@ namespace ConfiguratorV2
 				{
 					FrmUserAdvanced frm = new FrmUserAdvanced(owner, CurrentModel, name, phone, Comm);
 					frm.ShowDialog();
+					frm.Dispose();
 
 					ShowDeviceUsers();
 					Refresh();
@@ -157,9 +159,10 @@ namespace ConfiguratorV2
                     if (CurrentModel.CheckUserName(name, owner.Id))
                     {
                         owner.Name = name;
-                        // A value was accepted and the rows are rebuilt below, so the next
-                        // CellClick, on whatever cell, is skipped once.
-                        IgnoreEditClick = true;
+                        // A value was accepted and the rows are rebuilt below, so the click that
+                        // ended the edit, on whatever cell, is skipped once. Only a click ends it
+                        // with a mouse button down; Enter or Tab leave no click to skip.
+                        IgnoreEditClick = MouseButtons != MouseButtons.None;
                     }
                     UserDataChanged = true;
                 }
@@ -168,7 +171,7 @@ namespace ConfiguratorV2
                     if (CurrentModel.CheckUserPhone(phone, owner.Id))
                     {
                         owner.Phone = phone;
-                        IgnoreEditClick = true;
+                        IgnoreEditClick = MouseButtons != MouseButtons.None;
                     }
                     UserDataChanged = true;
                 }
@@ -184,7 +187,9 @@ namespace ConfiguratorV2
         }
         private void CtrlUsers_Layout(object sender, LayoutEventArgs e)
 		{
-			// The grid is rebuilt from the model on every layout pass of this control.
+			// The grid is filled from the model on the first layout pass of this control only, so a
+			// later one keeps the rows the user had unlocked; the handlers rebuild it after each change.
+			Layout -= CtrlUsers_Layout;
 			ShowDeviceUsers();
 		}
 

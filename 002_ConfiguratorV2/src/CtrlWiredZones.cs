@@ -21,7 +21,7 @@ namespace ConfiguratorV2
         private DeviceModel CurrentModel = null;
         private bool DataChanged = false;
         private bool Updating = false;
-        private bool IgnoreEditClick = false; // игнорирует клик после изменения значения в ячейке
+        private bool IgnoreEditClick = false; // игнорирует клик, которым закончено изменение значения в ячейке
 
         public CtrlWiredZones(DeviceModel currentModel)
         {
@@ -77,6 +77,7 @@ namespace ConfiguratorV2
             {
                 FrmWiredZoneSimple frm = new FrmWiredZoneSimple(zone, CurrentModel);
                 frm.ShowDialog();
+                frm.Dispose();
             }
             else Message.Show(this, "Нет места для новой проводной зоны");
 
@@ -86,8 +87,9 @@ namespace ConfiguratorV2
 
         private void CtrlWiredZones_Layout(object sender, LayoutEventArgs e)
         {
-            // Runs on every layout pass, so any resize or relayout rebuilds the list and relocks
-            // rows the user had unlocked.
+            // Fills the list on the first layout pass only, so a later resize or relayout keeps
+            // the rows the user had unlocked; the handlers rebuild it after each change.
+            Layout -= CtrlWiredZones_Layout;
             ShowDeviceWiredZones();
         }
 
@@ -115,7 +117,9 @@ namespace ConfiguratorV2
                 {
                     zone.sms_text = nameValue;
                     
-                    IgnoreEditClick = true;
+                    // Only a click ends the edit with a mouse button down; Enter or Tab leave no
+                    // click to skip.
+                    IgnoreEditClick = MouseButtons != MouseButtons.None;
                     DataChanged = true;
                 }
 
@@ -123,7 +127,7 @@ namespace ConfiguratorV2
                 {
                     zone.ok_value = Convert.ToString(typeValue);
 
-                    IgnoreEditClick = true;
+                    IgnoreEditClick = MouseButtons != MouseButtons.None;
                     DataChanged = true;
                 }
             }
@@ -138,7 +142,7 @@ namespace ConfiguratorV2
         {
             if (e.RowIndex < 0) return;
 
-            // Only the one click that follows a value change is swallowed, and the flag is cleared
+            // Only the click that ended a value change is swallowed, and the flag is cleared
             // here.
             if (IgnoreEditClick)
             {
@@ -161,6 +165,7 @@ namespace ConfiguratorV2
                 {
                     FrmWiredZoneAdvaced frm = new FrmWiredZoneAdvaced(zone, CurrentModel, nameValue, typeValue, false);
                     frm.ShowDialog();
+                    frm.Dispose();
 
                     ShowDeviceWiredZones();
                 }

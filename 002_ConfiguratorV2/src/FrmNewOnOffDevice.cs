@@ -647,8 +647,7 @@ namespace ConfiguratorV2
                 k.off_btn_on = true;
                 k.secondary_btn_groups = 2;
                 k.secondary_btn_on = true;
-                // This path closes without setting DialogResult.OK, unlike the fob and iButton
-                // saves.
+                DialogResult = DialogResult.OK;//возвращаем результат ОК
                 Close();
             }
         }

@@ -93,11 +93,13 @@ namespace ConfiguratorV2
 				});
 				return;
 			}
-			// The flag makes the TextChanged handler that fires from the next assignment skip its
-			// own lookup, so the type is resolved once with the device-reported DevType instead of
-			// the 255 used for typed input.
+			// The flag makes the TextChanged handler that the next assignment fires skip its own
+			// lookup, so the type is resolved once with the device-reported DevType instead of the
+			// 255 used for typed input. The same code again fires no TextChanged, so the flag is
+			// cleared here too.
 			this.TextChangedHandeled = true;
 			this.txtSensorCodeCRC16.Text = text;
+			this.TextChangedHandeled = false;
 			this.GetDevType(true);
 		}
 
