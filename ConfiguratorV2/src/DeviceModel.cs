@@ -378,7 +378,7 @@ namespace ConfiguratorV2
                 if (rcmdtt.DevType == SensorType.brelok)
                     IsBrelok = true;
                 
-                Event_RadioCommandTimerTick(this, new BrelokReceivedEventArgs((uint)0, rcmdtt.TimeLeft, IsBrelok));
+                Event_RadioCommandTimerTick(this, new BrelokReceivedEventArgs(0, rcmdtt.TimeLeft, IsBrelok));
             }
         }
 
@@ -1321,7 +1321,7 @@ namespace ConfiguratorV2
             {
                 if (own.Value.active == false)
                 {
-                    result = (byte)own.Value.sensor_num;
+                    result = own.Value.sensor_num;
                     break;
                 }
             }

@@ -138,7 +138,7 @@ namespace ConfiguratorV2
 		private void btnSearchSensor_Click(object sender, EventArgs e)
 		{
 			List<string> list = new List<string>();
-			list.Add(Encoders.Multizone_HW3.GetAddSensorCommand((int)this.ZoneId, Encoders.Multizone_HW3.SensorType.sensor));
+			list.Add(Encoders.Multizone_HW3.GetAddSensorCommand(this.ZoneId, Encoders.Multizone_HW3.SensorType.sensor));
 			this.Comm.SendData(list, Communicator.WorkTypes.CommandWithAnswer);
 		}
 

@@ -66,7 +66,7 @@ namespace ConfiguratorV2
 
             // Выходы берем из зоны
 
-            ZoneExits curZoneExits = CurrentModel.GetZoneExits((byte)(0x10 + (byte)CurrentZone.Id));
+            ZoneExits curZoneExits = CurrentModel.GetZoneExits((byte)(0x10 + CurrentZone.Id));
 
             chbSiren.Checked = curZoneExits.Exit1;
             chbReley1.Checked = curZoneExits.Exit2;
@@ -74,7 +74,7 @@ namespace ConfiguratorV2
             chbTransistor.Checked = curZoneExits.Exit4;
 
 
-			cmbVoiceMsg.SelectedItem = Encoders.Multizone_HW3.GetVoiceMsgFromByte((short)CurrentZone.voice_msg);
+			cmbVoiceMsg.SelectedItem = Encoders.Multizone_HW3.GetVoiceMsgFromByte(CurrentZone.voice_msg);
 
 		}
 
@@ -112,7 +112,7 @@ namespace ConfiguratorV2
             curZoneExists.Exit2 = chbReley1.Checked;
             curZoneExists.Exit3 = chbReley2.Checked;
             curZoneExists.Exit4 = chbTransistor.Checked;
-            CurrentModel.SetZoneExits((byte)(0x10 + (byte)CurrentZone.Id), curZoneExists);
+            CurrentModel.SetZoneExits((byte)(0x10 + CurrentZone.Id), curZoneExists);
             
             
             CurrentZone.on_guard_monitor = true;

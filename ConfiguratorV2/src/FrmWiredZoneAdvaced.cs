@@ -49,7 +49,7 @@ namespace ConfiguratorV2 {
             if (CurrentZone.groups_no == 2) this.chbParialGuard.Checked = true;
             this.chbShouldBeClosed.Checked = CurrentZone.should_be_closed;
             this.chbSMS.Checked = CurrentZone.sms;            
-            this.cmbVoiceMsg.SelectedItem = Encoders.Multizone_HW3.GetVoiceMsgFromByte((short)CurrentZone.voice_msg);
+            this.cmbVoiceMsg.SelectedItem = Encoders.Multizone_HW3.GetVoiceMsgFromByte(CurrentZone.voice_msg);
 
             // Exit1 is the siren, Exit2 relay 1, Exit3 relay 2 and Exit4 the transistor output.
             // btnOk_Click must use the same mapping.

@@ -173,7 +173,7 @@ namespace ConfiguratorV2
             else
             {
                 tsPrgbProgress.Value = 0;
-                tsPrgbProgress.Maximum = (int)newValue;
+                tsPrgbProgress.Maximum = newValue;
             }
         }
 
@@ -293,7 +293,7 @@ namespace ConfiguratorV2
             Graphics g = null;
             try
             {
-                g = Graphics.FromImage(image as Image);
+                g = Graphics.FromImage(image);
                 g.DrawImage(image, new Rectangle(0, 0, image.Width, image.Height),
                 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, attributes);
 

@@ -1104,8 +1104,8 @@ namespace Encoders
                 ignore_time_is_on = Convert.ToBoolean(message[18] - '0');
                 // Raw counts are turned back into volts. 45 × 0.06645751633986928 ≈ 2.99, so a
                 // value written as 3.0 comes back slightly lower.
-                treshold = (float)(float)((int.Parse(message.Substring(19, 3))) * VoltageKoefficient);
-                curr_voltage = (float)(float)(int.Parse(message.Substring(22, 3)) * VoltageKoefficient);
+                treshold = (float)(int.Parse(message.Substring(19, 3)) * VoltageKoefficient);
+                curr_voltage = (float)(int.Parse(message.Substring(22, 3)) * VoltageKoefficient);
                 groups_no = byte.Parse(message.Substring(25, 3));
                 voice_msg = byte.Parse(message.Substring(28, 3));
                 sms_len = byte.Parse(message.Substring(31, 2));
@@ -1310,8 +1310,7 @@ namespace Encoders
                     }
                     else
                     {
-                        // value is already a whole short, so rounding it does nothing.
-                        TRESHOLD = (short)Math.Round((decimal)value);
+                        TRESHOLD = value;
                     }
                 }
             }
@@ -2280,9 +2279,9 @@ namespace Encoders
                 sms_text = "";
                 sms_len = byte.Parse(message.Substring(31, 2));
                 sms_text = TextProcessing.DecodeSMSText(message.Substring(33, 60), sms_len);
-                float f = (float)(float)((int.Parse(message.Substring(93, 3))) * VoltageKoefficient);
+                float f = (float)(int.Parse(message.Substring(93, 3)) * VoltageKoefficient);
                 treshold_ext = f;
-                f = (float)(float)((int.Parse(message.Substring(96, 3))) * VoltageKoefficient);
+                f = (float)(int.Parse(message.Substring(96, 3)) * VoltageKoefficient);
                 treshold_int = f;
                 groups_no = byte.Parse(message.Substring(99, 3));
                 voice_msg = byte.Parse(message.Substring(102, 3));

@@ -2454,7 +2454,7 @@ namespace Encoders
             }
             public static float ByteToVoltage(byte value)
             {
-                return (float)((float)value * VoltageKoefficient);
+                return (float)(value * VoltageKoefficient);
             }
             public ADCZone(string message)
             {
@@ -2730,7 +2730,7 @@ namespace Encoders
                         }
                         else
                         {
-                            TRESHOLD = (short)Math.Round((decimal)value);
+                            TRESHOLD = value;
                         }
                     }
 
@@ -3872,9 +3872,9 @@ namespace Encoders
                 sms_text = TextProcessing.DecodeSMSText(message.Substring(11, NAME_MAX_LEN * 2), sms_len);
                 // The raw value times the coefficient gives volts. Example: 181 gives about 12.03
                 // V.
-                float trExt = (float)((float)Int32.Parse(message.Substring(41, 3)) * VoltageKoefficient);
+                float trExt = (float)(Int32.Parse(message.Substring(41, 3)) * VoltageKoefficient);
                 treshold_ext = trExt;
-                float trInt = (float)((float)Int32.Parse(message.Substring(44, 3)) * VoltageKoefficient);
+                float trInt = (float)(Int32.Parse(message.Substring(44, 3)) * VoltageKoefficient);
                 treshold_int = trInt;
                 groups_no = byte.Parse(message.Substring(47, 3));
                 voice_msg = byte.Parse(message.Substring(50, 3));

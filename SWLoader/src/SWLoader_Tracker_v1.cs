@@ -196,8 +196,8 @@ namespace SWLoader
                     {
                         // The two 255 bytes end the page phase. They are written only if the loop
                         // was not stopped.
-                        sp.Write(new byte[1] { (byte)255 }, 0, 1);
-                        sp.Write(new byte[1] { (byte)255 }, 0, 1);
+                        sp.Write(new byte[1] { 255 }, 0, 1);
+                        sp.Write(new byte[1] { 255 }, 0, 1);
                     }                    
                 }
                 if (!stop_writing)
@@ -258,8 +258,8 @@ namespace SWLoader
                     }
                     if (!stop_writing)
                     {
-                        sp.Write(new byte[1] { (byte)255 }, 0, 1);
-                        sp.Write(new byte[1] { (byte)255 }, 0, 1);
+                        sp.Write(new byte[1] { 255 }, 0, 1);
+                        sp.Write(new byte[1] { 255 }, 0, 1);
                     }
                 }
                 if (!stop_writing)
