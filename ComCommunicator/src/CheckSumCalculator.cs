@@ -18,18 +18,16 @@ namespace ComCommunicator
         {
             lock (new object())
             {
-                UInt16 CRCValue = 0xFFFF;
-                string code = message;
                 UInt16 checksum = 0xFFFF;
 
                 // Characters before start_pos are skipped; outgoing commands pass 3, so their
                 // first three characters are not covered. A start_pos at or past the end returns
                 // 0xFFFF.
-                for (UInt16 i = start_pos; i < code.Length; ++i)
+                for (UInt16 i = start_pos; i < message.Length; ++i)
                 {
                     // Only the low byte of each char fits into the 16-bit register after the
                     // shift, so non-ASCII characters contribute just their low byte.
-                    checksum ^= (UInt16)(code[i] << 8);
+                    checksum ^= (UInt16)(message[i] << 8);
                     for (Int32 j = 0; j < 8; j++)
                     {
                         if ((checksum & 32768) > 0)
@@ -42,8 +40,7 @@ namespace ComCommunicator
                         }
                     }
                 }
-                CRCValue = checksum;
-                return (CRCValue);
+                return checksum;
             }
         }
     }

@@ -11,7 +11,6 @@ namespace ConfiguratorV2
         /// </summary>
         private static void DrawString(string _Text, Rectangle _Rect, Graphics _Gr, Font _Font, Brush _Brush)
         {
-            SizeF stringSize = _Gr.MeasureString(_Text, _Font, _Rect.Width);
             StringFormat sf = new StringFormat();
             sf.Alignment = StringAlignment.Center;
             sf.LineAlignment = StringAlignment.Center;
@@ -36,7 +35,6 @@ namespace ConfiguratorV2
             // band extends leftwards from that cell.
             Color clrHead = _DGV.ColumnHeadersDefaultCellStyle.BackColor;
             Brush bkgrBr = new SolidBrush(clrHead);
-            Color gridBorderColor = SystemColors.ControlDark;
             Font fnt = new Font(_DGV.DefaultCellStyle.Font.Name, 7.5f);
             SolidBrush fntBr = new SolidBrush(_DGV.DefaultCellStyle.ForeColor);
             //Get the column header cell bounds

@@ -31,7 +31,7 @@ namespace ConfiguratorV2
                 }
                 else
                 {
-                    DialogResult ret = MessageBox.Show(owner, Message, owner.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show(owner, Message, owner.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
             catch (Exception excep)

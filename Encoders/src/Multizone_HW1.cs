@@ -893,7 +893,6 @@ namespace Encoders
 
             public override string ToString()
             {
-                string result = "";
                 string buffer = "SETw" + (Id + 1).ToString("00");
                 buffer += on_guard == true ? "1" : "0";
                 buffer += call == true ? "1" : "0";
@@ -911,8 +910,7 @@ namespace Encoders
                 var txt = TextProcessing.EncodeSMSText(sms_text, 30, true);
                 buffer += txt.Length.ToString("00");
                 buffer += txt.ConvertedText;
-                result = buffer;
-                return result;
+                return buffer;
             }
 
             public RadioZone(string message)

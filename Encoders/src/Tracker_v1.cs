@@ -2287,7 +2287,7 @@ namespace Encoders
                         for (int i = 0; i < byteStrings.Length; i++)
                         {
                             byte res = 0;
-                            bool isOk = byte.TryParse(byteStrings[i], NumberStyles.HexNumber, CultureInfo.InvariantCulture, out res);
+                            byte.TryParse(byteStrings[i], NumberStyles.HexNumber, CultureInfo.InvariantCulture, out res);
                             code[i] = res;
                             this.CodeIsOn = true;
                         }
@@ -2496,7 +2496,7 @@ namespace Encoders
                         for (int i = 0; i < len; i++)
                         {
                             byte res = 0;
-                            bool isOk = byte.TryParse(numStrings[i], out res);
+                            byte.TryParse(numStrings[i], out res);
                             _GprsIp[i] = res;
                         }
                         _IpV6 = curr_IpV6;

@@ -68,9 +68,7 @@ namespace SWLoader
 
             // Matches the number of SamleEvent raises on a clean run, so callers can size a
             // progress bar from it.
-            int nops = (FlashFile.Count + 255) / 256 + EpromFile.Count;
-
-            return nops;
+            return (FlashFile.Count + 255) / 256 + EpromFile.Count;
         }
 
         bool sendByte(byte bt)
