@@ -2277,7 +2277,7 @@ namespace ConfiguratorV2
                 return false;
             }
 
-            if (name.Length > 15)
+            if (name.Length > Multizone_HW3.NAME_MAX_LEN)
             {
                 Message.Show(OwningForm, "Имя пользователя не может быть больше 15 символов.");
                 return false;

@@ -258,7 +258,7 @@ namespace Encoders
                 {
                     string ret_val = "";
                     // Hidden while the iButton is off, so the zero code never shows on the page.
-                    if (IButtonIsOn) ret_val = CodeToString(IButton, 8);
+                    if (IButtonIsOn) ret_val = CodeToString(IButton, OWNER_IBUTTON_LENGTH);
                     return ret_val;
                 }
                 // Expects 16 hex digits for the 8 bytes. StringToByteArray returns null for empty,
@@ -2243,7 +2243,7 @@ namespace Encoders
                 }
             }
 
-            private byte[] code = new byte[8];
+            private byte[] code = new byte[TEMP_SENSOR_CODE_LENGHT];
             public byte[] Code
             {
                 get
@@ -2282,7 +2282,7 @@ namespace Encoders
                     // принимаем строку вида XX:XX:XX:XX:XX:XX:XX:XX
                     string[] byteStrings = value.Split(':');
                     // Each part is parsed as hex regardless of letter case.
-                    if (byteStrings.Length == 8)
+                    if (byteStrings.Length == TEMP_SENSOR_CODE_LENGHT)
                     {
                         for (int i = 0; i < byteStrings.Length; i++)
                         {
