@@ -357,7 +357,7 @@ namespace Tests
                 Assert.True(app.Model.GetZoneExits((byte)(app.Model.GetActiveRadioZones()[1].Id + 4)).Exit1);
                 Assert.Equal(!tamper, app.Model.GetServiceZoneById(0).on_guard);
                 Assert.Equal(!sms, app.Model.GetServiceZoneById(1).sms);
-                Assert.Equal(new[] { "Ворота" }, app.Model.GetActiveRadioZones((byte)app.Model.GetActiveRadioZones()[1].Id).Select(s => s.Name));
+                Assert.Equal(new[] { "Ворота" }, app.Model.GetActiveRadioSensors((byte)app.Model.GetActiveRadioZones()[1].Id).Select(s => s.Name));
             }
         }
 

@@ -34,7 +34,7 @@ namespace Tests
                 var motion = Multizone_HW3.GetSensorTypes().First(t => t.FirstByte == 0x40);
                 Assert.True(model.AddSensorToZone((byte)zone.Id, 0x40000001, motion, "Движение 1"));
                 Assert.True(model.AddSensorToZone((byte)zone.Id, 0x40000002, motion, "Движение 2"));
-                Assert.Empty(model.GetActiveRadioZones((byte)(zone.Id + 1)));
+                Assert.Empty(model.GetActiveRadioSensors((byte)(zone.Id + 1)));
                 model.Keyboards[0].active = true;
                 model.Keyboards[0].code_crc16 = 0x70ABCDEF;
                 foreach (int fob in new[] { 2, 5 })

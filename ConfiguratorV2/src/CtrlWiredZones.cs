@@ -153,7 +153,7 @@ namespace ConfiguratorV2
                 int id = Convert.ToInt16(dgvWiredZones.Rows[e.RowIndex].Cells["txtZoneId"].Value);
                 id--;
 
-                string editedCellName = Convert.ToString(dgvWiredZones.Columns[e.ColumnIndex].Name);
+                string colName = Convert.ToString(dgvWiredZones.Columns[e.ColumnIndex].Name);
 
                 WiredZone zone = CurrentModel.GetWiredZoneById(id);
 
@@ -161,7 +161,7 @@ namespace ConfiguratorV2
                 object typeValue = dgvWiredZones.Rows[e.RowIndex].Cells["cmbZoneType"].Value;
 
                 // расширенные настройки
-                if (editedCellName == "btnZoneAdvancedSettings")
+                if (colName == "btnZoneAdvancedSettings")
                 {
                     FrmWiredZoneAdvaced frm = new FrmWiredZoneAdvaced(zone, CurrentModel, nameValue, typeValue, false);
                     frm.ShowDialog();
@@ -171,7 +171,7 @@ namespace ConfiguratorV2
                 }
 
                 // редактирование свойств зоны
-                if (editedCellName == "btnZoneEdit")
+                if (colName == "btnZoneEdit")
                 {
                     // Each press toggles both cells: the first unlocks the name and type, the
                     // second locks them again.
@@ -180,7 +180,7 @@ namespace ConfiguratorV2
                 }
 
                 // удаление зоны
-                if (editedCellName == "btnZoneDelete")
+                if (colName == "btnZoneDelete")
                 {
                     CurrentModel.DeleteWiredZone(zone.Id);
 

@@ -1249,7 +1249,7 @@ namespace ConfiguratorV2
             return result;
         }
 
-        public List<RadioSensor> GetActiveRadioZones(byte zoneNum)
+        public List<RadioSensor> GetActiveRadioSensors(byte zoneNum)
         {
             List<RadioSensor> result = new List<RadioSensor>();
             foreach (KeyValuePair<int, RadioSensor> own in RadioSensors)

@@ -149,12 +149,12 @@ namespace ConfiguratorV2
 				Message.Show(this, "Не задан код датчика");
 				return;
 			}
-			uint brelokCode = 0u;
+			uint sensorCode = 0u;
 			try
 			{
 				// Hex parsing can fail on non-hex characters even within the 8-character limit, so
 				// the user gets a format message instead of an exception.
-				brelokCode = Convert.ToUInt32(this.txtSensorCodeCRC16.Text, 16);
+				sensorCode = Convert.ToUInt32(this.txtSensorCodeCRC16.Text, 16);
 			}
 			catch (Exception)
 			{
@@ -171,7 +171,7 @@ namespace ConfiguratorV2
 				Message.Show(this, "Введенный код не является кодом датчика");
 				return;
 			}
-			bool result = this.CurrentModel.AddSensorToZone(this.ZoneId, brelokCode, this.SensorTypeFromCode, this.txtSensorName.Text);
+			bool result = this.CurrentModel.AddSensorToZone(this.ZoneId, sensorCode, this.SensorTypeFromCode, this.txtSensorName.Text);
 			if (result)
 			{
 				base.Close();

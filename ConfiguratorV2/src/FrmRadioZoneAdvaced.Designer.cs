@@ -398,7 +398,7 @@ namespace ConfiguratorV2
             this.MaximizeBox = false;
             this.Name = "FrmRadioZoneAdvaced";
             this.Text = "Беспроводная зона (расширенные настройки)";
-            this.Load += new System.EventHandler(this.FrmWiredZoneAdvaced_Load);
+            this.Load += new System.EventHandler(this.FrmRadioZoneAdvaced_Load);
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();
             this.ResumeLayout(false);

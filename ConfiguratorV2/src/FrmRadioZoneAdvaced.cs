@@ -70,7 +70,7 @@ namespace ConfiguratorV2
 
         }
 
-        private void FrmWiredZoneAdvaced_Load(object sender, EventArgs e)
+        private void FrmRadioZoneAdvaced_Load(object sender, EventArgs e)
         {
             ShowZoneData();
         }

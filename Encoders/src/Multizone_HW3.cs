@@ -3513,8 +3513,8 @@ namespace Encoders
             }
             public Others(string message)
             {
-                byte four_zone_len = byte.Parse(message.Substring(6, 2));
-                money_phone = TextProcessing.DecodeSMSText(message.Substring(8, NAME_MAX_LEN * 2), four_zone_len);
+                byte phone_len = byte.Parse(message.Substring(6, 2));
+                money_phone = TextProcessing.DecodeSMSText(message.Substring(8, NAME_MAX_LEN * 2), phone_len);
                 pin_code = message.Substring(38, 5);
                 moneyCheckIsOn = Convert.ToBoolean(message[43] - 0x30);
                 moneyTreshold = byte.Parse(message.Substring(44, 3));

@@ -1823,10 +1823,10 @@ namespace Encoders
                 set
                 {
                     // Unparseable or out-of-range text stores 10 °C.
-                    short outFloat = 0;
-                    try { outFloat = short.Parse(value); }
-                    catch { outFloat = 10; }
-                    this.AlarmTreshold = outFloat;
+                    short outShort = 0;
+                    try { outShort = short.Parse(value); }
+                    catch { outShort = 10; }
+                    this.AlarmTreshold = outShort;
                 }
             }
 
@@ -1852,10 +1852,10 @@ namespace Encoders
                 }
                 set
                 {
-                    short outFloat = 0;
-                    try { outFloat = short.Parse(value); }
-                    catch { outFloat = 10; }
-                    this.ReactivateTreshold = outFloat;
+                    short outShort = 0;
+                    try { outShort = short.Parse(value); }
+                    catch { outShort = 10; }
+                    this.ReactivateTreshold = outShort;
                 }
             }
 
@@ -2072,10 +2072,10 @@ namespace Encoders
                 }
                 set
                 {
-                    short outFloat = 0;
-                    try { outFloat = short.Parse(value); }
-                    catch { outFloat = 10; }
-                    this.AlarmTreshold = outFloat;
+                    short outShort = 0;
+                    try { outShort = short.Parse(value); }
+                    catch { outShort = 10; }
+                    this.AlarmTreshold = outShort;
                 }
             }
 
@@ -2101,10 +2101,10 @@ namespace Encoders
                 }
                 set
                 {
-                    short outFloat = 0;
-                    try { outFloat = short.Parse(value); }
-                    catch { outFloat = 10; }
-                    this.ReactivateTreshold = outFloat;
+                    short outShort = 0;
+                    try { outShort = short.Parse(value); }
+                    catch { outShort = 10; }
+                    this.ReactivateTreshold = outShort;
                 }
             }
 
@@ -2146,12 +2146,12 @@ namespace Encoders
             /// byte 0. Odd magnitudes round toward the weaker signal: -101 gives 5, which reads
             /// back as -102.
             /// </summary>
-            private static byte SignalToByte(short temp)
+            private static byte SignalToByte(short signal)
             {
                 byte ret_val = 0;
-                if (temp < 0) temp *= (-1);
-                if (temp > 0x70) temp = 0x70;
-                ret_val = (byte)((0x70 - temp) / 2);
+                if (signal < 0) signal *= (-1);
+                if (signal > 0x70) signal = 0x70;
+                ret_val = (byte)((0x70 - signal) / 2);
                 return ret_val;
             }
 
@@ -2972,13 +2972,13 @@ namespace Encoders
                 // Unrecognised text selects HTTP, not the GPRS default used elsewhere.
                 set
                 {
-                    SwUpdateFrom _CurrUpdateSource=SwUpdateFrom.GPRS;
+                    SwUpdateFrom currUpdateSource=SwUpdateFrom.GPRS;
                     try
                     {
-                        _CurrUpdateSource = (SwUpdateFrom)Enum.Parse(typeof(SwUpdateFrom), value);
+                        currUpdateSource = (SwUpdateFrom)Enum.Parse(typeof(SwUpdateFrom), value);
                     }
-                    catch { _CurrUpdateSource = SwUpdateFrom.HTTP; }
-                    _UpdateSource = _CurrUpdateSource;
+                    catch { currUpdateSource = SwUpdateFrom.HTTP; }
+                    _UpdateSource = currUpdateSource;
                 }
             }
 
