@@ -57,7 +57,7 @@ namespace Tests
         [Fact]
         public void WriteGetsDoneForEachLineAndReadDeliversStoredValues()
         {
-            // owner 1: +380501234567, "Иван Петров" (shared/panel-protocol.md B.6)
+            // owner 1: +380501234567, "Иван Петров"
             comm.SendData(new List<string> {
                 "SET00111338050123456711111111111111111111111000002101100011111111546E6C79415B717E7C7A6EQQQQQQQQ",
                 "SET1111111010300001000128064E817A704101QQQQQQQQQQQQQQQQQQ", "SETx" }, Communicator.WorkTypes.Write);
