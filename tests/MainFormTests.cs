@@ -35,7 +35,10 @@ namespace Tests
             Application.ThreadException += onError;
             ui = new Thread(() =>
             {
-                Form = new MainForm(logFile ?? Path.GetTempFileName());
+                // The test host swallows a thread's unhandled exception, so a form that cannot
+                // start is named in the failed wait below.
+                try { Form = new MainForm(logFile ?? Path.GetTempFileName()); }
+                catch (Exception ex) { uiError = ex; return; }
                 var timer = new System.Windows.Forms.Timer { Interval = 100 };
                 timer.Tick += (s, e) => Answer();
                 timer.Start();
@@ -46,7 +49,7 @@ namespace Tests
             });
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
-            Assert.True(loaded.WaitOne(30000));
+            Assert.True(loaded.WaitOne(30000), "MainForm was not shown; " + State());
         }
 
         public static object Field(object o, string name)
